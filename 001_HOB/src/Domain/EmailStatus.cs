@@ -1,0 +1,8 @@
+namespace HOB.Domain
+{
+    public enum EmailStatus
+    {
+        None,
+        Created
+    }
+}

@@ -1,0 +1,11 @@
+namespace HOB.Net
+{
+    public enum ErrorCode
+    {
+        OperationFault,
+        InvalidRoom,
+        AccessDenied,
+        Cheating,
+        DiferentConfigsVersion
+    }
+}

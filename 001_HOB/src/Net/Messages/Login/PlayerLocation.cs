@@ -1,0 +1,9 @@
+namespace HOB.Net.Messages.Login
+{
+    public enum PlayerLocation
+    {
+        Lobby,
+        Game,
+        Tutorial
+    }
+}

@@ -1,0 +1,9 @@
+namespace Sources.HOB.UI.Game.Models
+{
+    using global::SyroLio.Core;
+
+    public class PlayerScoreModel : Observable
+    {
+        public int Score;
+    }
+}

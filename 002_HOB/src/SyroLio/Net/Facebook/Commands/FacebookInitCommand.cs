@@ -1,0 +1,26 @@
+/*
+ * Starts the SDK and finishes with success once its initialisation callback fires; the other
+ * commands run it first when the SDK is not yet initialised.
+ */
+using Facebook.Unity;
+using SyroLio.Core;
+
+namespace SyroLio.Net.Facebook.Commands 
+{
+	public sealed class FacebookInitCommand : StateCommand
+	{
+		public FacebookInitCommand () {}
+
+		protected override void OnStart (object[] args)
+		{
+			base.OnStart (args);
+			
+			FB.Init(OnInitComplete);
+		}
+
+		private void OnInitComplete()
+		{
+			FinishCommand(true);
+		}
+	}
+}

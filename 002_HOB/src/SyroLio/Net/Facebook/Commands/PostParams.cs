@@ -1,0 +1,36 @@
+namespace SyroLio.Net.Facebook.Commands
+{
+	public sealed class PostParams
+	{
+		public readonly string UserMessage;
+		public readonly string ContentUri;
+		public readonly string PictureUri;
+		public readonly string PostCaption;
+		public readonly string PostMessage;
+		public readonly string LinkCaption;
+		
+		
+		public PostParams(string userMessage, string contentUri, string pictureUri, 
+			string postCaption, string postMessage, string linkCaption)
+		{
+			UserMessage = userMessage;
+			ContentUri = contentUri;
+			PictureUri = pictureUri;
+			PostCaption = postCaption;
+			PostMessage = postMessage;
+			LinkCaption = linkCaption;
+		}
+			
+		public PostParams(string contentUri, string pictureUri, 
+			string postCaption, string postMessage, string linkCaption)
+		{
+			UserMessage = " ";
+			ContentUri = contentUri;
+			PictureUri = pictureUri;
+			PostCaption = postCaption;
+			PostMessage = postMessage;
+			LinkCaption = linkCaption;
+		}
+
+	}
+}

@@ -1,0 +1,24 @@
+using GooglePlayGames;
+using SyroLio.Core;
+
+namespace SyroLio.Social.GooglePlay
+{
+	public sealed class GooglePlayShowAchievementsCommand : StateCommand
+	{
+		protected override void OnStart(object[] args)
+		{
+			var command = MonoCommand.Execute<GooglePlayAuthenticateCommand>();
+			command.AsyncToken.AddResponder(new Responder<StateCommand>(OnAuthenticateResult, OnAuthenticateFault));
+		}
+
+		private void OnAuthenticateResult(StateCommand command)
+		{
+			PlayGamesPlatform.Instance.ShowAchievementsUI();
+		}
+
+		private void OnAuthenticateFault(StateCommand command)
+		{
+			FinishCommand(false);
+		}
+	}
+}
