@@ -14,6 +14,7 @@ namespace HOB.Domain
         TimeOut,
         Disconnect,
         Reject,
-        OpponentNotFound
+        OpponentNotFound,
+        ManualTermination
     }
 }

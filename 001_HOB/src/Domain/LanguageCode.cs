@@ -1,0 +1,9 @@
+namespace HOB.Domain
+{
+    public enum LanguageCode
+    {
+        NONE,
+        English,
+        Norwegian
+    }
+}

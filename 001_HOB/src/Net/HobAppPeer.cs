@@ -1,0 +1,7 @@
+namespace HOB.Net
+{
+    public static class HobAppPeer
+    {
+        public const short kSuccessResult = 0;
+    }
+}

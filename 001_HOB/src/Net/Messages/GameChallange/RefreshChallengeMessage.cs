@@ -1,0 +1,6 @@
+namespace HOB.Net.Messages.GameChallange
+{
+    public class RefreshChallengeMessage : NetworkMessage
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace HOB.Net.Messages.GameChallange
+{
+    public class StartChallengeResponseMessage : NetworkMessage
+    {
+        [Field(1)]
+        public int SecondsLeft;
+    }
+}

@@ -1,0 +1,6 @@
+namespace HOB.Net.Messages.Turn
+{
+    public class TurnMessage : NetworkMessage
+    {
+    }
+}
