@@ -2,8 +2,8 @@
  * Binds an Observable model to a component. Assigning Model unsubscribes from the previous model
  * and enables the component for a non-null value. It then lets OnApplyModel store the value, and
  * for a non-null model it subscribes this component and immediately pushes the current state
- * through OnObjectChanged. A null model goes to OnModelChanged instead. A non-null model needs the
- * subclass to implement IObserver, because the setter casts this with as.
+ * through OnObjectChanged. A null model goes to OnModelChanged instead. The component is the
+ * model's IObserver: every change of the model calls OnModelChanged with it.
  */
 using UnityEngine;
 using SyroLio.Core;
@@ -20,7 +20,7 @@ namespace SyroLio.UI
     /// Base generic implementation of MGComponent.
     /// </summary>
     /// <typeparam name="T"> Model of mvc</typeparam>    
-    public abstract class MGComponentWithModel<T> : MGComponent where T : Observable
+    public abstract class MGComponentWithModel<T> : MGComponent, IObserver where T : Observable
     {
         /// <summary>
         /// Written only by OnApplyModel. An override that skips the base call leaves Model
@@ -98,6 +98,11 @@ namespace SyroLio.UI
         /// <param name="model">Model Observable object.</param>
         protected virtual void OnModelChanged (T model)
         {
+        }
+
+        void IObserver.OnObjectChanged(Observable o)
+        {
+            OnModelChanged((T)o);
         }
     }    
 }

@@ -1,0 +1,8 @@
+namespace SyroLio.Data
+{
+    public enum StorageType
+    {
+        Documents,
+        StreamingAssets
+    }
+}

@@ -1,0 +1,8 @@
+namespace SyroLio.Etcetera
+{
+    public enum PluginPhotoPromptType
+    {
+        Album,
+        Camera
+    }
+}

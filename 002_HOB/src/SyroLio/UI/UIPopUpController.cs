@@ -1,0 +1,7 @@
+namespace SyroLio.UI
+{
+    public abstract class UIPopUpController : UIController
+    {
+        public int SortingOrder { get; set; }
+    }
+}
