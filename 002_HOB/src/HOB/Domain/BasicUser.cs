@@ -18,7 +18,7 @@ namespace HOB.Domain
         {
             Id = string.Empty;
             UserName = string.Empty;
-            Avatar = new AvatarInfo(AvatarType.Facebook, string.Empty);
+            Avatar = new AvatarInfo(AvatarType.Url, string.Empty);
         }
 
         public BasicUser(string userName, AvatarInfo avatar)

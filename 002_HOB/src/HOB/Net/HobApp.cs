@@ -115,10 +115,10 @@ namespace HOB.Net
 			    case EventCode.Start:
 			        Started.SafeInvoke(TransferObject.Deserialize<GameStartMessage>(eventData.Parameters));
 			        break;
-			    case EventCode.Waiting:
+			    case EventCode.TurnWait:
 			        TurnWait.SafeInvoke(TransferObject.Deserialize<TurnWaitMessage>(eventData.Parameters));
 			        break;
-			    case EventCode.Turn:
+			    case EventCode.TurnResponse:
 			        TurnResponse.SafeInvoke(TransferObject.Deserialize<TurnResponseMessage>(eventData.Parameters));
 			        break;
 			    case EventCode.NextRound:
@@ -127,10 +127,10 @@ namespace HOB.Net
 			    case EventCode.GameOver:
 			        GameOver.SafeInvoke(TransferObject.Deserialize<GameOverMessage>(eventData.Parameters));
 			        break;
-			    case EventCode.UpdateView:
+			    case EventCode.Update:
 			        UpdateView.SafeInvoke();
 			        break;
-                case EventCode.Terminated:
+                case EventCode.LoginDisconnect:
                     DoubleLogin.SafeInvoke();
                     break;
 			}
@@ -170,17 +170,17 @@ namespace HOB.Net
 
 		public AsyncToken<HOB.Net.Commands.HobRemoteCommand> GetAllTurns(HOB.Net.Messages.GameChallange.FindChallengesMessage message)
 		{
-			return Execute(OperationCode.GetAllGames, message);
+			return Execute(OperationCode.FindAllChallenges, message);
 		}
 
 		public AsyncToken<HOB.Net.Commands.HobRemoteCommand> StartChallenge(HOB.Net.Messages.GameChallange.StartChallengeMessage message)
 		{
-			return Execute(OperationCode.GameChallengeStart, message);
+			return Execute(OperationCode.StartChallenge, message);
 		}
 
 		public SyroLio.Core.AsyncToken<HOB.Net.Commands.HobRemoteCommand> CreateMatch(HOB.Net.Messages.GameChallange.CreateChallengeMessage message)
 		{
-			return Execute(OperationCode.CreateGameChallenge, message);
+			return Execute(OperationCode.CreateChallenge, message);
 		}
 
 		public SyroLio.Core.AsyncToken<HOB.Net.Commands.HobRemoteCommand> AcceptMatch(HOB.Net.Messages.GameChallange.AcceptChallengeMessage message)
@@ -229,7 +229,7 @@ namespace HOB.Net
 		public AsyncToken<StateCommand> SendTurn (TurnMessage message)
 		{
 			UnityEngine.Debug.Log("Send message");
-			return StateMachine.Execute<HobRemoteCommand>(OperationCode.Turn, message).AsyncToken;
+			return StateMachine.Execute<HobRemoteCommand>(OperationCode.Move, message).AsyncToken;
 		}
 
 		public AsyncToken<HOB.Net.Commands.HobRemoteCommand> GetMultipleProfiles(string[] ids)

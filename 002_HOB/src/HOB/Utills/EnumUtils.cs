@@ -6,7 +6,7 @@ using HOB.UI.Game.Configs;
 
 namespace HOB.Utills
 {
-	public static class EnumUtils
+	public static partial class EnumUtils
 	{
 		public static string ToText(this Category category)
 		{

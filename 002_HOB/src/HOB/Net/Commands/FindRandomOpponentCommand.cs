@@ -2,7 +2,6 @@ using HOB.Net.States;
 using ExitGames.Client.Photon;
 using HOB.Net.Commands;
 
-using HOB.Net.Messages.Matchmaking;
 
 namespace HOB.Net.Commands
 {

@@ -26,7 +26,7 @@ namespace HOB.UI.Components
                 _image = GetComponent<Image>();
             }
 
-            _image.sprite = Language.CurrentLanguage() == LanguageCode.EN ? _englishSprite : _norvegianSprite;
+            _image.sprite = Language.CurrentLanguage() == LanguageCode.English ? _englishSprite : _norvegianSprite;
         }
     }
 }

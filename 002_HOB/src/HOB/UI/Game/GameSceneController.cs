@@ -39,6 +39,7 @@ namespace HOB.UI.Game
         protected override void OnStart(object[] args)
         {
             base.OnStart(args);
+            HobApp.Instance.GameOver += OnGameOver;
 
             this.Model = new GameModel();
 

@@ -25,13 +25,13 @@ namespace HOB.UI.FriendsList.Commands
 
             _friendsType = (FriendsType)args[0];
 
-            if (_friendsType == FriendsType.App)
+            if (_friendsType == FriendsType.InGame)
             {
-                FacebookController.Instance.LoadAppFriends(new LoadFriendsCommandParams(80)).AddResponder(new Responder<FacebookLoadAppFriendsCommand>(OnFriendsLoad, OnFaultFriendsLoad));
+                FacebookController.Instance.LoadAppFriends(new LoadFriendsCommandParams(80, AppConfig.FacebookConfig.kMaxLoadedFriends)).AddResponder(new Responder<FacebookLoadAppFriendsCommand>(OnFriendsLoad, OnFaultFriendsLoad));
             }
             else
             {
-                FacebookController.Instance.LoadNonAppFriends(new LoadFriendsCommandParams(80)).AddResponder(new Responder<FacebookLoadNonAppFriendsCommand>(OnNonFriendsLoad, OnFaultFriendsLoad));
+                FacebookController.Instance.LoadNonAppFriends(new LoadFriendsCommandParams(80, AppConfig.FacebookConfig.kMaxLoadedFriends)).AddResponder(new Responder<FacebookLoadNonAppFriendsCommand>(OnNonFriendsLoad, OnFaultFriendsLoad));
             }
         }
 

@@ -5,7 +5,6 @@ namespace HOB.UI.Game.Components
     using TMPro;
     using UnityEngine;
     using UnityEngine.UI;
-    using HOB.Helper;
 
     public class RoundProgressBar : MGComponentWithModel<PlayerProgressInfo>
     {

@@ -66,7 +66,7 @@ namespace HOB.UI.Game.States
                     {
                         this.View.GameReportScreenComponent.time.color = Color.green;
 
-                        if (this._vict == VictoryReason.Score)
+                        if (this._vict == VictoryReason.MuchScore)
                         {
                             this.View.GameReportScreenComponent.time.text = LocalizationUtils.YouWon;
                         }
@@ -82,7 +82,7 @@ namespace HOB.UI.Game.States
                     {
                         this.View.GameReportScreenComponent.time.color = Color.red;
 
-                        if (this._vict == VictoryReason.Score)
+                        if (this._vict == VictoryReason.MuchScore)
                         {
                             this.View.GameReportScreenComponent.time.text = LocalizationUtils.YouLoose;
                         }

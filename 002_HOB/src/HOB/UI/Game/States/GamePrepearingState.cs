@@ -7,7 +7,6 @@ namespace HOB.UI.Game.States
     using Commands;
     using New;
     using Net.Commands;
-    using Build;
     using Net.Messages.NextRound;
     using Models;
     using Configs;
@@ -28,7 +27,7 @@ namespace HOB.UI.Game.States
             this.View.GameReportScreenComponent.gameObject.SetActive(false);
 
             MonoSingleton<HobApp>.Instance.NextRound += this.OnNextRound;
-            MonoSingleton<HobApp>.Instance.Execute(OperationCode.NextRound).AddResponder(
+            MonoSingleton<HobApp>.Instance.Execute(OperationCode.OnReadyToNextLevel).AddResponder(
                             new Responder<HobRemoteCommand>(this.OnOperationSuccess, this.OnOperationFault));
         }
 

@@ -10,7 +10,6 @@ using HOB.Net.Commands;
 using HOB.Net.Messages.GameChallange;
 using HOB.Net.Messages.Turn;
 using HOB.Utills;
-using HOB.Utills.Scroller;
 using SyroLio.Core;
 using UnityEngine;
 

@@ -76,7 +76,7 @@ namespace HOB.UI.Login.States
         {
             var response = (FindUserByEmailResponseMessage) command.ResponseMessage;
 
-            if (response.EmailStatus == EmailStatus.Exist)
+            if (response.EmailStatus == EmailStatus.Created)
             {
                 AppModel.CurrentModelInstance.Person.Id = response.UserId;
                 

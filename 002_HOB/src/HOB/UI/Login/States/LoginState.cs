@@ -1,10 +1,7 @@
-using HOB.Models;
 using HOB.Net;
 using HOB.UI.MainMenu;
 using Sources.HOB.UI.Login.Commands;
 using HOB.UI.Login.Models;
-using HOB.UI.Login.Controllers;
-using HOB.UI.Login.Views;
 using SyroLio.Core;
 using SyroLio.UI;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using HOB.Models;
 using HOB.Net;
 using HOB.UI.Login.Strategies.Interfaces;
 using SyroLio.Core;

@@ -169,7 +169,7 @@ namespace HOB.UI.MainMenu.Components
                 _opponentScore.text = "0";
             }
 
-            if (_player.Turn == 0 && model.ChallengeType == GameChallengeType.Default)
+            if (_player.Turn == 0 && model.ChallengeType == GameChallengeType.YourTurn)
             {
                 _yourTurnButtonsBlock.SetActive(true);
                 _timerBlock.SetActive(false);
@@ -189,7 +189,7 @@ namespace HOB.UI.MainMenu.Components
                 var oppSc = _opponent?.Score;
                 var isWinner = oppSc != null && _player.Score > oppSc &&
                                model.Challenge.IsGameFinished() &&
-                               model.Challenge.VictoryReason == VictoryReason.Normal;
+                               model.Challenge.VictoryReason == VictoryReason.MuchScore;
 
                 if (isWinner)
                 {

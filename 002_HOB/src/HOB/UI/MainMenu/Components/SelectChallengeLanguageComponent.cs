@@ -39,15 +39,15 @@ namespace HOB.UI.MainMenu.Components
             if (AppModel.CurrentModelInstance.Gamelanguage == LanguageCode.NONE)
                 AppModel.CurrentModelInstance.Gamelanguage = Language.CurrentLanguage();
 
-            _engFlag.color = (AppModel.CurrentModelInstance.Gamelanguage != LanguageCode.EN) ? _disabledColor : Color.white;
-            _norwFlag.color = (AppModel.CurrentModelInstance.Gamelanguage != LanguageCode.NB) ? _disabledColor : Color.white;
+            _engFlag.color = (AppModel.CurrentModelInstance.Gamelanguage != LanguageCode.English) ? _disabledColor : Color.white;
+            _norwFlag.color = (AppModel.CurrentModelInstance.Gamelanguage != LanguageCode.Norwegian) ? _disabledColor : Color.white;
 
             if (_engFlagFrame != null && _norwFlagFrame != null)
             {
-                _engFlagFrame.gameObject.SetActive(AppModel.CurrentModelInstance.Gamelanguage == LanguageCode.EN);
-                _norwFlagFrame.gameObject.SetActive(AppModel.CurrentModelInstance.Gamelanguage == LanguageCode.NB);
+                _engFlagFrame.gameObject.SetActive(AppModel.CurrentModelInstance.Gamelanguage == LanguageCode.English);
+                _norwFlagFrame.gameObject.SetActive(AppModel.CurrentModelInstance.Gamelanguage == LanguageCode.Norwegian);
             }
-            float endAngle = (AppModel.CurrentModelInstance.Gamelanguage != LanguageCode.NB) ? 180 : 0;
+            float endAngle = (AppModel.CurrentModelInstance.Gamelanguage != LanguageCode.Norwegian) ? 180 : 0;
             _arrow.localEulerAngles = new Vector3(_arrow.localScale.x, endAngle, _arrow.localScale.z);
         }
 

@@ -1,4 +1,3 @@
-using HOB.Core.Localization;
 using HOB.Domain;
 using HOB.Net;
 using SyroLio.Core;
@@ -6,7 +5,6 @@ using SyroLio.UI;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 
 namespace HOB.UI.MainMenu.Components
 {
@@ -35,11 +33,11 @@ namespace HOB.UI.MainMenu.Components
             _startButton.onClick.AddListener(OnClickStartButton);
 
             LanguageCode code = Language.CurrentLanguage();
-            if (code.Equals(LanguageCode.EN))
+            if (code.Equals(LanguageCode.English))
             {
                 _titleText.text = "Select  a  language";
             }
-            else if (Language.CurrentLanguage().Equals(LanguageCode.NB))
+            else if (Language.CurrentLanguage().Equals(LanguageCode.Norwegian))
             {
                 _titleText.text = "Velg  et  språk";
             }

@@ -1,5 +1,4 @@
 using System;
-using HOB.Core.Sound;
 using HOB.Domain;
 using SyroLio.UI;
 using UnityEngine;

@@ -3,7 +3,6 @@ using SyroLio.Core;
 using UnityEngine;
 using HOB.Domain;
 using HOB.Net.Commands;
-using HOB.Net.Handlers;
 using HOB.Net.Messages;
 using HOB.Net;
 

@@ -126,7 +126,7 @@ namespace HOB.UI.MainMenu.States
 
         private void OnChallengeClick(GameChallenge challenge, GameChallengeType type, Person opponent)
         {
-            if (type == GameChallengeType.ToAccept)
+            if (type == GameChallengeType.YourTurn)
             {
                 if(challenge.Recipient.Turn != 0)
                     Controller.LoadScene<GameSceneController>(challenge, opponent);

@@ -5,8 +5,6 @@
 using HOB.Net;
 using SyroLio.Core;
 using SyroLio.Net.Facebook;
-using HOB.Net.Photon;
-using HOB.UI.Components.Popup;
 using UnityEngine;
 
 namespace HOB.UI.Splash.Command

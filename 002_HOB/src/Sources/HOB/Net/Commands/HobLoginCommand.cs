@@ -38,7 +38,7 @@ namespace Sources.HOB.Net.Commands
 #if UNITY_ANDROID
                 DevicePlatform.Android,
 #else
-                DevicePlatform.iOs,
+                DevicePlatform.iOS,
 #endif
                 DeviceToken = AppModel.CurrentModelInstance.DeviceToken
 

@@ -105,7 +105,7 @@ namespace HOB.UI.Game.States.New
             try
             {
                 ErrorCode errorType = ((FaultMessage)((HobRemoteCommand)obj).ResponseMessage).Code;
-                if (errorType == ErrorCode.NoMatch)
+                if (errorType == ErrorCode.InvalidRoom)
                 {
                     MonoSingleton<HobApp>.Instance.Peer.Disconnect();
                     AppModel.CurrentModelInstance.LogOut();
@@ -214,7 +214,7 @@ namespace HOB.UI.Game.States.New
                 else
                 {
                     WinnerId = Player.Score > Opponent.Score ? Player.PersonId : Opponent.PersonId;
-                    victoryReason = VictoryReason.Win;
+                    victoryReason = VictoryReason.MuchScore;
                 }
                 View.GameReportScreenComponent.DownPanel.SetActive(false);
                 Controller.StateMachine.ApplyState<GameOverState>(victoryReason, WinnerId, answers, turnResponse.Multiplier);

@@ -8,7 +8,6 @@ using HOB.UI.Game.Commands;
 using HOB.Utills;
 using SyroLio.Core;
 using UnityEngine;
-using HOB.UI.GameScene;
 
 namespace HOB.UI.Game.States.New
 {

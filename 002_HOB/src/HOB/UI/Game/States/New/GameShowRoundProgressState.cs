@@ -9,7 +9,6 @@ using HOB.Domain;
 using HOB.UI.Game.Commands;
 using HOB.Utills;
 using System;
-using HOB.UI.GameScene;
 using SyroLio.Core;
 using UnityEngine;
 using UnityEngine.UI;
@@ -96,7 +95,7 @@ namespace HOB.UI.Game.States.New
                         if (winnerId == AppModel.CurrentModelInstance.Person.Id)
                         {
                             View.ProgressScreen.VictoryReasone.color = Color.green;
-                            if (reason == VictoryReason.Win)
+                            if (reason == VictoryReason.MuchScore)
                             {
                                 View.ProgressScreen.VictoryReasone.text = LocalizationUtils.YouWon;
                             }
@@ -108,7 +107,7 @@ namespace HOB.UI.Game.States.New
                         else 
                         {
                             View.ProgressScreen.VictoryReasone.color = Color.red;
-                            if (reason == VictoryReason.Win)
+                            if (reason == VictoryReason.MuchScore)
                             {
                                 View.ProgressScreen.VictoryReasone.text = LocalizationUtils.YouLoose;
                             }

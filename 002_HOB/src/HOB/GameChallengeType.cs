@@ -1,0 +1,9 @@
+namespace HOB
+{
+    public enum GameChallengeType
+    {
+        YourTurn,
+        Waiting,
+        Finished
+    }
+}

@@ -1,0 +1,8 @@
+namespace HOB
+{
+    public enum MusicTheme
+    {
+        MenuSound,
+        GameSound
+    }
+}

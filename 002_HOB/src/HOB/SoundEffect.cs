@@ -1,0 +1,15 @@
+namespace HOB
+{
+    public enum SoundEffect
+    {
+        Click,
+        EnterText,
+        LetterCount,
+        Lose,
+        LoseStep,
+        PointsCountUp,
+        Timer,
+        Win,
+        WinStep
+    }
+}

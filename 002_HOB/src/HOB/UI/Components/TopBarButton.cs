@@ -1,0 +1,7 @@
+namespace HOB.UI.Components
+{
+    public enum TopBarButton
+    {
+        Back
+    }
+}

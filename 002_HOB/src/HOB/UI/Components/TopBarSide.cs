@@ -1,0 +1,8 @@
+namespace HOB.UI.Components
+{
+    public enum TopBarSide
+    {
+        Left,
+        Right
+    }
+}

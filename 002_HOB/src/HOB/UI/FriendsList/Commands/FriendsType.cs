@@ -1,0 +1,8 @@
+namespace HOB.UI.FriendsList.Commands
+{
+    public enum FriendsType
+    {
+        InGame,
+        NonGame
+    }
+}

@@ -1,0 +1,10 @@
+namespace HOB.UI.Game.Configs
+{
+    public enum Category
+    {
+        Country,
+        City,
+        Fruit,
+        Animal
+    }
+}

@@ -1,0 +1,11 @@
+namespace HOB.UI.Login
+{
+    public enum EmailLoginState
+    {
+        Back,
+        Email,
+        EnterPassword,
+        NewPassword,
+        PasswordError
+    }
+}

@@ -1,0 +1,9 @@
+namespace HOB.UI.Login
+{
+    public enum LoginType
+    {
+        Facebook,
+        Google,
+        Account
+    }
+}

@@ -1,0 +1,7 @@
+namespace HOB.UI.Login.Strategies.Interfaces
+{
+    public interface ILoginStrategyInterface
+    {
+        void SetUp(LoginSceneView view);
+    }
+}

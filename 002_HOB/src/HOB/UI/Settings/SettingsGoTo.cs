@@ -1,0 +1,8 @@
+namespace HOB.UI.Settings
+{
+    public enum SettingsGoTo
+    {
+        MainMenu,
+        Account
+    }
+}

@@ -1,0 +1,9 @@
+namespace HOB.Utills
+{
+    public enum AnimationLoopType
+    {
+        None,
+        Once,
+        Loop
+    }
+}
