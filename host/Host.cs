@@ -1,0 +1,194 @@
+/*
+ * The start: does the Unity player's part for HOB. Registers every [UISceneName] controller as a
+ * scene (a root GameObject named as the scene carrying the controller; Splash also holds the
+ * InternetCheckController object), loads "Splash", runs about 30 frames a second and reads commands
+ * from stdin, one a line: click PATH, type PATH TEXT, toggle PATH, show, wait SECONDS, quit. PATH is
+ * the GameObject names from the scene root joined by '/'; the n-th of several siblings with one
+ * name is NAME#n, as show prints it. Tests use Host.Execute in-process.
+ */
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using HOB.UI.Internet;
+using SyroLio.UI;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace HobHost
+{
+    public class Host
+    {
+        private const int kFrameMilliseconds = 33;
+
+        public Host()
+        {
+            foreach (var type in typeof(UISceneController).Assembly.GetTypes())
+            {
+                var scene = type.IsAbstract ? null : UIManager.GetSceneNameAttribute(type);
+                if (scene != null && typeof(UISceneController).IsAssignableFrom(type))
+                    SceneManager.RegisterScene(scene.Name, () => BuildScene(scene.Name, type));
+            }
+        }
+
+        private static GameObject BuildScene(string name, Type controller)
+        {
+            var root = new GameObject(name);
+            root.AddComponent(controller);
+            if (name == "Splash")
+                SceneFiller.Fill(new GameObject(nameof(InternetCheckController)).AddComponent<InternetCheckController>().gameObject);
+            return root;
+        }
+
+        public void Start()
+        {
+            SceneManager.LoadScene("Splash");
+            PlayerLoop.Frame();
+        }
+
+        public List<string> Execute(string line)
+        {
+            var output = new List<string>();
+            var parts = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            var verb = parts.Length > 0 ? parts[0] : string.Empty;
+            var target = parts.Length > 1 && verb != "wait" ? Find(parts[1]) : null;
+            if (parts.Length > 1 && verb != "wait" && target == null)
+                output.Add("no such object: " + parts[1]);
+            else if (verb == "click")
+            {
+                foreach (var handler in target.GetComponents<IPointerClickHandler>())
+                    handler.OnPointerClick(new PointerEventData(EventSystem.current));
+                output.Add("clicked " + parts[1]);
+            }
+            else if (verb == "type" && target.GetComponent<InputField>() != null)
+            {
+                var input = target.GetComponent<InputField>();
+                input.text = parts.Length > 2 ? parts[2] : string.Empty;
+                input.onEndEdit.Invoke(input.text);
+                output.Add("typed " + parts[1]);
+            }
+            else if (verb == "toggle" && target.GetComponent<Toggle>() != null)
+            {
+                target.GetComponent<Toggle>().isOn = !target.GetComponent<Toggle>().isOn;
+                output.Add("toggled " + parts[1]);
+            }
+            else if (verb == "show")
+            {
+                foreach (var root in SceneManager.GetRootObjects())
+                    Show(root, root.name, output);
+            }
+            else if (verb == "wait" && parts.Length > 1)
+            {
+                Wait(float.Parse(parts[1], CultureInfo.InvariantCulture));
+                output.Add("waited " + parts[1]);
+            }
+            else if (verb == "quit")
+                Application.Quit();
+            else
+                output.Add("unknown command: " + line);
+            PlayerLoop.Frame();
+            return output;
+        }
+
+        public void Wait(float seconds)
+        {
+            var end = Time.time + seconds;
+            while (Time.time < end && !PlayerLoop.Quit)
+            {
+                PlayerLoop.Frame();
+                Thread.Sleep(PlayerLoop.FixedStep > 0 ? 2 : kFrameMilliseconds);
+            }
+        }
+
+        private static GameObject Find(string path)
+        {
+            GameObject found = null;
+            foreach (var root in SceneManager.GetRootObjects())
+                found = found ?? Find(new[] { root.transform }, path.Split('/'), 0);
+            return found;
+        }
+
+        private static GameObject Find(IEnumerable<Transform> candidates, string[] names, int index)
+        {
+            var seen = new Dictionary<string, int>();
+            foreach (var child in candidates)
+            {
+                var go = child.gameObject;
+                seen[go.name] = seen.TryGetValue(go.name, out var n) ? n + 1 : 1;
+                if (names[index] != go.name && names[index] != go.name + "#" + seen[go.name])
+                    continue;
+                var found = index == names.Length - 1 ? go : Find(Children(child), names, index + 1);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        private static IEnumerable<Transform> Children(Transform parent)
+        {
+            for (int i = 0; i < parent.childCount; i++)
+                yield return parent.GetChild(i);
+        }
+
+        private static void Show(GameObject go, string path, List<string> output)
+        {
+            if (!go.activeInHierarchy)
+                return;
+            var line = new StringBuilder(path);
+            var text = go.GetComponent<Text>();
+            var tmp = go.GetComponent<TMP_Text>();
+            var input = go.GetComponent<InputField>();
+            var button = go.GetComponent<Button>();
+            var toggle = go.GetComponent<Toggle>();
+            var slider = go.GetComponent<Slider>();
+            if (text != null)
+                line.Append(" text=\"" + text.text + "\"");
+            if (tmp != null)
+                line.Append(" text=\"" + tmp.text + "\"");
+            if (input != null)
+                line.Append(" input=\"" + input.text + "\"" + (input.interactable ? "" : " (disabled)"));
+            if (button != null)
+                line.Append(button.interactable ? " button" : " button (disabled)");
+            if (toggle != null)
+                line.Append(toggle.isOn ? " toggle=on" : " toggle=off");
+            if (slider != null)
+                line.Append(" slider=" + slider.value.ToString("0.##", CultureInfo.InvariantCulture) + "/" + slider.maxValue.ToString("0.##", CultureInfo.InvariantCulture));
+            output.Add(line.ToString());
+            var seen = new Dictionary<string, int>();
+            foreach (var child in Children(go.transform))
+            {
+                var name = child.gameObject.name;
+                seen[name] = seen.TryGetValue(name, out var n) ? n + 1 : 1;
+                Show(child.gameObject, path + "/" + name + (seen[name] > 1 ? "#" + seen[name] : ""), output);
+            }
+        }
+
+        public static void Main()
+        {
+            var commands = new BlockingCollection<string>();
+            new Thread(() =>
+            {
+                string line;
+                while ((line = Console.ReadLine()) != null)
+                    commands.Add(line);
+                commands.Add("quit");
+            }) { IsBackground = true }.Start();
+            var host = new Host();
+            host.Start();
+            while (!PlayerLoop.Quit)
+            {
+                PlayerLoop.Frame();
+                while (commands.TryTake(out var command))
+                    foreach (var line in host.Execute(command))
+                        Console.WriteLine(line);
+                Thread.Sleep(kFrameMilliseconds);
+            }
+        }
+    }
+}
