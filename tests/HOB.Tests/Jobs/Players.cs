@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using HOB.Net;
+using UnityEngine;
+using Xunit;
+
+namespace HOB.Tests.Jobs
+{
+    // A player run in-process through the host's command handling, with its own data folder, against
+    // a server stand-in started on a free loopback port. Game time steps 0.1 s a frame.
+    public interface IPlayer
+    {
+        List<string> Do(params string[] commands);
+
+        string WaitFor(float maxSeconds, params string[] parts);
+    }
+
+    public static class PlayerSteps
+    {
+        public const string kEmailButton = "Login/View/LoginButtonsComponent/emailButton";
+        public const string kFacebookButton = "Login/View/LoginButtonsComponent/facebookButton";
+        public const string kInput = "Login/View/AccountComponent/EmailPassword/_input";
+        public const string kRepeat = "Login/View/AccountComponent/RepeatPassword/_input";
+        public const string kOk = "Login/View/TopBar/_buttonsRight0";
+
+        // From the Login screen: the e-mail, then the password (twice for a new account), then the main menu.
+        public static void SignInByEmail(this IPlayer player, string email, string password = "secret")
+        {
+            player.WaitFor(10, kEmailButton);
+            player.Do("click " + kEmailButton, "type " + kInput + " " + email, "click " + kOk);
+            player.WaitFor(10, "EmailPassword/_title text=\"Password\"");
+            player.Do("type " + kInput + " " + password, "type " + kRepeat + " " + password, "click " + kOk);
+            player.WaitFor(10, "MainMenu");
+        }
+
+        public static void SignInWithFacebook(this IPlayer player)
+        {
+            player.WaitFor(10, kFacebookButton);
+            player.Do("click " + kFacebookButton);
+            player.WaitFor(10, "MainMenu");
+        }
+    }
+
+    public sealed class Player : IDisposable, IPlayer
+    {
+        private readonly HobHost.Host _host;
+
+        public Player(HobServer.Server server, string data = null, string facebookUser = null, bool offline = false)
+        {
+            Data = data ?? NewDataFolder();
+            Environment.SetEnvironmentVariable("HOB_SERVER", "127.0.0.1:" + server.Port);
+            Environment.SetEnvironmentVariable("HOB_DATA", Data);
+            Environment.SetEnvironmentVariable("HOB_FB_USER", facebookUser);
+            Environment.SetEnvironmentVariable("HOB_OFFLINE", offline ? "1" : null);
+            PlayerLoop.Reset();
+            PlayerLoop.FixedStep = 0.1f;
+            _host = new HobHost.Host();
+            _host.Start();
+        }
+
+        public string Data { get; }
+
+        public static string NewDataFolder()
+        {
+            return Path.Combine(Path.GetTempPath(), "hob-test-" + Guid.NewGuid().ToString("N"));
+        }
+
+        public List<string> Do(params string[] commands)
+        {
+            return commands.SelectMany(_host.Execute).ToList();
+        }
+
+        public List<string> Show()
+        {
+            return Do("show");
+        }
+
+        // Runs frames until a shown line contains every given part, or fails after maxSeconds of game time.
+        public string WaitFor(float maxSeconds, params string[] parts)
+        {
+            for (float waited = 0; ; waited += 0.5f)
+            {
+                var line = Show().FirstOrDefault(l => parts.All(l.Contains));
+                if (line != null)
+                    return line;
+                Assert.True(waited < maxSeconds, "not shown: " + string.Join(" ", parts) + "\n" + string.Join("\n", Show()));
+                Do("wait 0.5");
+            }
+        }
+
+        public void Dispose()
+        {
+            if (HobApp.Instance != null)
+                HobApp.Instance.Peer.Disconnect();
+            PlayerLoop.Reset();
+        }
+    }
+
+    // A second player: the host program in its own process, as a player starts it.
+    public sealed class RemotePlayer : IDisposable, IPlayer
+    {
+        private readonly Process _process;
+
+        public RemotePlayer(HobServer.Server server, string facebookUser = null)
+        {
+            var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "HobHost.dll"))
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                UseShellExecute = false
+            };
+            start.Environment["HOB_SERVER"] = "127.0.0.1:" + server.Port;
+            start.Environment["HOB_DATA"] = Player.NewDataFolder();
+            start.Environment["HOB_FB_USER"] = facebookUser;
+            _process = Process.Start(start);
+        }
+
+        // Sends the commands, then reads lines until the last one has answered.
+        public List<string> Do(params string[] commands)
+        {
+            foreach (var command in commands.Append("end"))
+                _process.StandardInput.WriteLine(command);
+            var lines = new List<string>();
+            for (var line = _process.StandardOutput.ReadLine(); line != null && line != "unknown command: end"; line = _process.StandardOutput.ReadLine())
+                lines.Add(line);
+            return lines;
+        }
+
+        public string WaitFor(float maxSeconds, params string[] parts)
+        {
+            for (float waited = 0; ; waited += 0.5f)
+            {
+                var lines = Do("show");
+                var line = lines.FirstOrDefault(l => parts.All(l.Contains));
+                if (line != null)
+                    return line;
+                Assert.True(waited < maxSeconds, "not shown remotely: " + string.Join(" ", parts) + "\n" + string.Join("\n", lines));
+                Do("wait 0.5");
+            }
+        }
+
+        public void Dispose()
+        {
+            _process.StandardInput.WriteLine("quit");
+            if (!_process.WaitForExit(5000))
+                _process.Kill();
+        }
+    }
+}
