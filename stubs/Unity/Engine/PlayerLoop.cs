@@ -117,6 +117,7 @@ namespace UnityEngine
             Resources.Clear();
             PlayerPrefs.Clear();
             Time.Clear();
+            Facebook.Unity.FB.Clear();
             FrameCount = 0;
             _last = Watch.Elapsed.TotalSeconds;
             Quit = false;

@@ -234,6 +234,13 @@ namespace Facebook.Unity
             return dict;
         }
 
+        internal static void Clear()
+        {
+            _users = null;
+            _userId = null;
+            AccessToken.CurrentAccessToken = null;
+        }
+
         private static void Load()
         {
             if (_users != null)
