@@ -148,7 +148,11 @@ namespace ExitGames.Client.Photon
             {
                 client.Close();
                 if (connected)
-                    Post(connection, () => Closed(StatusCode.Disconnect));
+                {
+                    // As Photon over UDP: a lost server is noticed only after DisconnectTimeout (ms) without answer.
+                    Thread.Sleep(DisconnectTimeout);
+                    Post(connection, () => Closed(StatusCode.TimeoutDisconnect));
+                }
                 else
                     Post(connection, () => Closed(StatusCode.ExceptionOnConnect, StatusCode.Disconnect));
             }
