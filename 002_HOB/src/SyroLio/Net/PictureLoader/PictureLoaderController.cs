@@ -200,8 +200,13 @@ namespace SyroLio.Net.PictureLoader
 		private void LoadLocalPicture(LoadablePictureData loadablePictureData)
 		{
 			var localPicturePath = GetPicturePath(loadablePictureData.FileName); 
-			if (!File.Exists(localPicturePath) || null == loadablePictureData.RemotePictureComponent)
+			if (null == loadablePictureData.RemotePictureComponent)
 				return;
+			if (!File.Exists(localPicturePath))
+			{
+				loadablePictureData.RemotePictureComponent.LoadDefaultPicture();
+				return;
+			}
 			var data = File.ReadAllBytes(localPicturePath);
 			var texture = new Texture2D(loadablePictureData.Width, loadablePictureData.Height,
 					TextureFormat.ARGB32, false);
@@ -279,7 +284,6 @@ namespace SyroLio.Net.PictureLoader
 				MonoLog.Log(MonoLogChannel.Exceptions, string.Format("DownloadAndSaveImage failed, exception: {0}, innerException : {1}",
 					exception.Message, exception.InnerException == null ? string.Empty : exception.InnerException.Message));
 				remoteLoadablePictureData.IsLoaded = true;
-				remoteLoadablePictureData.LoadablePictureData.RemotePictureComponent.LoadDefaultPicture();
 			}
 		}
 		
