@@ -30,6 +30,9 @@ namespace HOB.UI.Game.Commands
             {
                 _reportScreen.answerElements[i].ScorePoints.gameObject.SetActive(false);
                 _reportScreen.answerElements[i].ToggleImage.gameObject.SetActive(false);
+                // The game over pushed by the server (opponent left) comes without answers.
+                if (!_reportScreen.answerElements[i].HasModel)
+                    continue;
                 _reportScreen.answerElements[i].Show(i * _animationShowPluses, i);
                 if (_reportScreen.answerElements[i].Active)
                 {
