@@ -1,10 +1,11 @@
 /*
  * The start: does the Unity player's part for HOB. Registers every [UISceneName] controller as a
- * scene (a root GameObject named as the scene carrying the controller; Splash also holds the
- * InternetCheckController object), loads "Splash", runs about 30 frames a second and reads commands
- * from stdin, one a line: click PATH, type PATH TEXT, toggle PATH, show, wait SECONDS, quit. PATH is
- * the GameObject names from the scene root joined by '/'; the n-th of several siblings with one
- * name is NAME#n, as show prints it. Tests use Host.Execute in-process.
+ * scene (a root GameObject named as the scene, carrying a Canvas and the controller; Splash also
+ * holds the InternetCheckController object), loads "Splash", runs about 30 frames a second and
+ * reads commands from stdin, one a line: click PATH (pointer down, then click), type PATH TEXT,
+ * toggle PATH, show, wait SECONDS, quit. PATH is the GameObject names from the scene root joined by
+ * '/'; the n-th of several siblings with one name is NAME#n, as show prints it. Tests use
+ * Host.Execute in-process.
  */
 using System;
 using System.Collections.Concurrent;
@@ -13,7 +14,10 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using HOB.Domain;
+using HOB.UI.Components;
 using HOB.UI.Internet;
+using HOB.UI.MainMenu.Components;
 using SyroLio.UI;
 using TMPro;
 using UnityEngine;
@@ -26,6 +30,14 @@ namespace HobHost
     public class Host
     {
         private const int kFrameMilliseconds = 33;
+
+        // Scene data that the filling leaves at its defaults: the language switches' toggles (below too
+        // the friends game button's type, the text sizer on the root, the hidden connection pop-up).
+        private static readonly Dictionary<string, LanguageCode> kToggleLanguages = new Dictionary<string, LanguageCode>
+        {
+            { "_buttons0", LanguageCode.English },
+            { "_buttons1", LanguageCode.Norwegian }
+        };
 
         public Host()
         {
@@ -40,7 +52,17 @@ namespace HobHost
         private static GameObject BuildScene(string name, Type controller)
         {
             var root = new GameObject(name);
+            root.AddComponent<Canvas>();
+            if (name == "MainMenu" || name == "Game")
+                root.AddComponent<ConsistantTextSize>();
             root.AddComponent(controller);
+            foreach (var toggle in root.GetComponentsInChildren<ToggleComponent>(true))
+                if (kToggleLanguages.TryGetValue(toggle.name, out var language))
+                    toggle.LanguageCode = language;
+            foreach (var buttons in root.GetComponentsInChildren<StartGameButtonsComponent>(true))
+                buttons.FriendsChallenge.GameType = GameType.WithFriend;
+            foreach (var popUp in root.GetComponentsInChildren<ConnectionErrorPopUp>(true))
+                popUp.gameObject.SetActive(false);
             if (name == "Splash")
                 SceneFiller.Fill(new GameObject(nameof(InternetCheckController)).AddComponent<InternetCheckController>().gameObject);
             return root;
@@ -62,6 +84,8 @@ namespace HobHost
                 output.Add("no such object: " + parts[1]);
             else if (verb == "click")
             {
+                foreach (var handler in target.GetComponents<IPointerDownHandler>())
+                    handler.OnPointerDown(new PointerEventData(EventSystem.current));
                 foreach (var handler in target.GetComponents<IPointerClickHandler>())
                     handler.OnPointerClick(new PointerEventData(EventSystem.current));
                 output.Add("clicked " + parts[1]);
