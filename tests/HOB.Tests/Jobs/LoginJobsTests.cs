@@ -127,24 +127,18 @@ namespace HOB.Tests.Jobs
         [Fact]
         public void PushTokenIsSavedAndSentAtLogin()
         {
-            var output = new StringWriter();
-            var console = Console.Out;
-            Console.SetOut(output);
-            try
+            using (var server = HobServer.Server.Start(0))
+            using (var player = new Player(server))
             {
-                using (var server = HobServer.Server.Start(0))
-                using (var player = new Player(server))
+                string token = null;
+                var output = PlayerSteps.Output(() =>
                 {
                     player.SignInByEmail("tom@example.com");
-                    var token = AppModel.CurrentModelInstance.DeviceToken;
-                    Assert.Contains("deviceToken received, token =" + token, output.ToString());
-                    Assert.Contains("\"DeviceToken\":\"" + token + "\"", File.ReadAllText(Path.Combine(player.Data, "model.json")));
-                    Assert.Contains("LoginResponseMessage device token " + token, output.ToString());
-                }
-            }
-            finally
-            {
-                Console.SetOut(console);
+                    token = AppModel.CurrentModelInstance.DeviceToken;
+                });
+                Assert.Contains("deviceToken received, token =" + token, output);
+                Assert.Contains("\"DeviceToken\":\"" + token + "\"", File.ReadAllText(Path.Combine(player.Data, "model.json")));
+                Assert.Contains("LoginResponseMessage device token " + token, output);
             }
         }
 

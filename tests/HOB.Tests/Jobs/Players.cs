@@ -3,23 +3,45 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text.Json;
 using HOB.Net;
+using HOB.UI.MainMenu;
+using HOB.UI.MainMenu.States;
 using UnityEngine;
 using Xunit;
 
 namespace HOB.Tests.Jobs
 {
-    // A player run in-process through the host's command handling, with its own data folder, against
-    // a server stand-in started on a free loopback port. Game time steps 0.1 s a frame.
     public interface IPlayer
     {
         List<string> Do(params string[] commands);
-
-        string WaitFor(float maxSeconds, params string[] parts);
     }
 
     public static class PlayerSteps
     {
+        private const double kRealSeconds = 15;
+
+        // The server stand-in's word lists, by category and letter.
+        public static readonly Dictionary<string, Dictionary<string, List<string>>> Words =
+            JsonSerializer.Deserialize<Dictionary<string, Dictionary<string, List<string>>>>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "words.json")));
+
+        // What the game and the in-process server print to the console while the action runs.
+        public static string Output(Action action)
+        {
+            var console = Console.Out;
+            var output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return output.ToString();
+        }
+
         public const string kEmailButton = "Login/View/LoginButtonsComponent/emailButton";
         public const string kFacebookButton = "Login/View/LoginButtonsComponent/facebookButton";
         public const string kInput = "Login/View/AccountComponent/EmailPassword/_input";
@@ -33,17 +55,62 @@ namespace HOB.Tests.Jobs
             player.Do("click " + kEmailButton, "type " + kInput + " " + email, "click " + kOk);
             player.WaitFor(10, "EmailPassword/_title text=\"Password\"");
             player.Do("type " + kInput + " " + password, "type " + kRepeat + " " + password, "click " + kOk);
+            player.WaitForMainMenu();
+        }
+
+        // Runs half a second of frames at a time until the condition holds; fails once maxSeconds of game
+        // time and kRealSeconds of real time have passed, so that a slow machine's threads get their time.
+        public static void Until(this IPlayer player, Func<bool> condition, float maxSeconds, Func<string> failure = null)
+        {
+            var watch = Stopwatch.StartNew();
+            for (float waited = 0; !condition(); waited += 0.5f)
+            {
+                Assert.True(waited < maxSeconds || watch.Elapsed.TotalSeconds < kRealSeconds, failure?.Invoke() ?? "condition not met");
+                player.Do("wait 0.5");
+            }
+        }
+
+        // Waits until a shown line contains every given part, and gives that line.
+        public static string WaitFor(this IPlayer player, float maxSeconds, params string[] parts)
+        {
+            string line = null;
+            List<string> shown = null;
+            player.Until(() => (line = (shown = player.Do("show")).FirstOrDefault(l => parts.All(l.Contains))) != null, maxSeconds,
+                () => "not shown: " + string.Join(" ", parts) + "\n" + string.Join("\n", shown));
+            return line;
+        }
+
+        public static void WaitEnabled(this IPlayer player, string path)
+        {
+            player.Until(() => player.Do("show").Contains(path + " button"), 20, () => "not enabled: " + path);
+        }
+
+        public static void ClickWhenEnabled(this IPlayer player, string path)
+        {
+            player.WaitEnabled(path);
+            player.Do("click " + path);
+        }
+
+        // The main menu's buttons listen once the challenge list has come and MainMenuStartState runs.
+        public static void WaitForMainMenu(this IPlayer player)
+        {
             player.WaitFor(10, "MainMenu");
+            if (player is Player)
+                player.Until(() => UnityEngine.Object.FindObjectOfType<MainMenuSceneController>()?.StateMachine.State is MainMenuStartState, 10);
+            else
+                player.Do("wait 1");
         }
 
         public static void SignInWithFacebook(this IPlayer player)
         {
             player.WaitFor(10, kFacebookButton);
             player.Do("click " + kFacebookButton);
-            player.WaitFor(10, "MainMenu");
+            player.WaitForMainMenu();
         }
     }
 
+    // A player run in-process through the host's command handling, with its own data folder, against
+    // a server stand-in started on a free loopback port. Game time steps 0.1 s a frame.
     public sealed class Player : IDisposable, IPlayer
     {
         private readonly HobHost.Host _host;
@@ -76,19 +143,6 @@ namespace HOB.Tests.Jobs
         public List<string> Show()
         {
             return Do("show");
-        }
-
-        // Runs frames until a shown line contains every given part, or fails after maxSeconds of game time.
-        public string WaitFor(float maxSeconds, params string[] parts)
-        {
-            for (float waited = 0; ; waited += 0.5f)
-            {
-                var line = Show().FirstOrDefault(l => parts.All(l.Contains));
-                if (line != null)
-                    return line;
-                Assert.True(waited < maxSeconds, "not shown: " + string.Join(" ", parts) + "\n" + string.Join("\n", Show()));
-                Do("wait 0.5");
-            }
         }
 
         public void Dispose()
@@ -129,18 +183,6 @@ namespace HOB.Tests.Jobs
             return lines;
         }
 
-        public string WaitFor(float maxSeconds, params string[] parts)
-        {
-            for (float waited = 0; ; waited += 0.5f)
-            {
-                var lines = Do("show");
-                var line = lines.FirstOrDefault(l => parts.All(l.Contains));
-                if (line != null)
-                    return line;
-                Assert.True(waited < maxSeconds, "not shown remotely: " + string.Join(" ", parts) + "\n" + string.Join("\n", lines));
-                Do("wait 0.5");
-            }
-        }
 
         public void Dispose()
         {
