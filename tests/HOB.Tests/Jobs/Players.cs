@@ -132,7 +132,7 @@ namespace HOB.Tests.Jobs
 
         public static string NewDataFolder()
         {
-            return Path.Combine(Path.GetTempPath(), "hob-test-" + Guid.NewGuid().ToString("N"));
+            return Path.Combine(Path.GetTempPath(), "hob-tests", Guid.NewGuid().ToString("N"));
         }
 
         public List<string> Do(params string[] commands)

@@ -1,12 +1,14 @@
 /*
  * Maps a category to its localized label, and any value other than Animal, City or Country yields
- * the Fruit label.
+ * the Fruit label. GetDescription gives a value's [Description] text, else its name.
  */
+using System;
 using HOB.UI.Game.Configs;
+using SyroLio.Net.Facebook;
 
 namespace HOB.Utills
 {
-	public static partial class EnumUtils
+	public static class EnumUtils
 	{
 		public static string ToText(this Category category)
 		{
@@ -21,6 +23,11 @@ namespace HOB.Utills
 				default:
 					return LocalizationUtils.Fruit;
 			}
+		}
+
+		public static string GetDescription(Enum value)
+		{
+			return EnumDescriptionExtentions.GetDescription(value);
 		}
 	}
 }
