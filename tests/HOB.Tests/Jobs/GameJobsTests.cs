@@ -20,27 +20,6 @@ namespace HOB.Tests.Jobs
         private const string kNext = kView + "ProgressScreen/Next";
         private const string kCreatorNext = kView + "ProgressScreenCreator/Next";
         private const string kPopUpClose = kView + "ConnectionErrorPopUp/_closeButton";
-        private static readonly string[] kCategories = { "countries", "cities", "fruits", "animals" };
-
-        private static void StartRandom(IPlayer player)
-        {
-            player.Do("click " + kMenu + "StartGameButtons/RandomGame/Button", "click " + kMenu + "SelectLanguagePopUp/_startButton");
-            player.WaitFor(10, kView + "PlayerName");
-        }
-
-        // Next (when given), then the round: the first `right` answers right for its letter, the others wrong; Stop unless told not to.
-        private static string PlayRound(IPlayer player, string next, int right, bool stop = true)
-        {
-            player.Do("wait 0.5");
-            if (next != null)
-                player.ClickWhenEnabled(next);
-            player.WaitEnabled(kScreen + "stopButton");
-            var letter = Regex.Match(player.WaitFor(1, kView + "LetterGame/_text text=\""), "text=\"(.)\"").Groups[1].Value;
-            player.Do(Enumerable.Range(0, 4).Select(i => "type " + kScreen + "categories" + i + "/Input " + (i < right ? PlayerSteps.Words[kCategories[i]][letter][0] : "xyz")).ToArray());
-            if (stop)
-                player.Do("click " + kScreen + "stopButton");
-            return letter;
-        }
 
         private static string Text(IPlayer player, string path)
         {
@@ -55,7 +34,7 @@ namespace HOB.Tests.Jobs
                 if (email != null)
                 {
                     player.SignInByEmail(email);
-                    StartRandom(player);
+                    player.StartRandom();
                 }
                 else
                     player.ClickWhenEnabled(kRow + "_panel");
@@ -73,9 +52,9 @@ namespace HOB.Tests.Jobs
             using (var ann = new Player(server))
             {
                 ann.SignInByEmail("ann@example.com");
-                StartRandom(ann);
+                ann.StartRandom();
                 ann.WaitFor(1, kView + "OpponentName text=\"" + LocalizationUtils.RandomPlayer + "\"");
-                PlayRound(ann, kCreatorNext, 3);
+                ann.PlayRound(kCreatorNext, 3);
                 ann.WaitEnabled(kReport + "homeSmallButton");
                 var shown = ann.Show();
                 for (var i = 0; i < 4; i++)
@@ -97,21 +76,21 @@ namespace HOB.Tests.Jobs
                 using (var ann = new Player(server))
                 {
                     ann.SignInByEmail("ann@example.com");
-                    StartRandom(ann);
-                    PlayRound(ann, kCreatorNext, 4);
+                    ann.StartRandom();
+                    ann.PlayRound(kCreatorNext, 4);
                     ann.WaitEnabled(kReport + "homeSmallButton");
                     annScore = Text(ann, kReport + "score").Substring(LocalizationUtils.Score.Length);
                 }
                 using (var bob = new Player(server))
                 {
                     bob.SignInByEmail("bob@example.com");
-                    StartRandom(bob);
+                    bob.StartRandom();
                     bob.WaitFor(1, kView + "OpponentName text=\"ann\"");
                     bob.WaitFor(5, kView + "ProgressScreen/Progreses0/_opponentScore text=\"" + annScore + "\"");
-                    var first = PlayRound(bob, kNext, 1);
+                    var first = bob.PlayRound(kNext, 1);
                     bob.ClickWhenEnabled(kReport + "replayButton");
                     bob.WaitFor(5, kView + "ProgressScreen/Progreses1/_playerScore text=\"" + Language.Get("YourTurn").ToUpper());
-                    Assert.NotEqual(first, PlayRound(bob, kNext, 0, false));
+                    Assert.NotEqual(first, bob.PlayRound(kNext, 0, false));
                 }
             }
         }
@@ -122,18 +101,18 @@ namespace HOB.Tests.Jobs
             using (var server = HobServer.Server.Start(0))
             {
                 string ann = Player.NewDataFolder(), bob = Player.NewDataFolder();
-                Session(server, ann, "ann@example.com", p => PlayRound(p, kCreatorNext, 4));
+                Session(server, ann, "ann@example.com", p => p.PlayRound(kCreatorNext, 4));
                 Session(server, bob, "bob@example.com", p =>
                 {
-                    PlayRound(p, kNext, 1);
+                    p.PlayRound(kNext, 1);
                     p.ClickWhenEnabled(kReport + "replayButton");
-                    PlayRound(p, kNext, 1);
+                    p.PlayRound(kNext, 1);
                 });
                 Session(server, ann, null, p =>
                 {
-                    PlayRound(p, kNext, 4);
+                    p.PlayRound(kNext, 4);
                     p.ClickWhenEnabled(kReport + "replayButton");
-                    PlayRound(p, kNext, 4);
+                    p.PlayRound(kNext, 4);
                 });
                 using (var player = new Player(server, bob))
                 {
@@ -141,7 +120,7 @@ namespace HOB.Tests.Jobs
                     var output = PlayerSteps.Output(() =>
                     {
                         player.ClickWhenEnabled(kRow + "_panel");
-                        PlayRound(player, kNext, 0);
+                        player.PlayRound(kNext, 0);
                         player.WaitEnabled(kReport + "homeBigButton");
                     });
                     var profile = AppModel.CurrentModelInstance.PersonProfile;
@@ -164,8 +143,8 @@ namespace HOB.Tests.Jobs
             using (var ann = new Player(server))
             {
                 ann.SignInByEmail("ann@example.com");
-                StartRandom(ann);
-                PlayRound(ann, kCreatorNext, 4, false);
+                ann.StartRandom();
+                ann.PlayRound(kCreatorNext, 4, false);
                 server.Dispose();
                 ann.Do("click " + kScreen + "stopButton", "wait 14");
                 Assert.DoesNotContain(kPopUpClose + " button", ann.Show());
@@ -183,8 +162,8 @@ namespace HOB.Tests.Jobs
             using (var ann = new Player(server))
             {
                 ann.SignInByEmail("ann@example.com");
-                StartRandom(ann);
-                PlayRound(ann, kCreatorNext, 0, false);
+                ann.StartRandom();
+                ann.PlayRound(kCreatorNext, 0, false);
                 HobApp.Instance.Peer.DisconnectTimeout = 0;
                 server.Dispose();
                 ann.WaitFor(5, "Splash/View");
@@ -200,13 +179,13 @@ namespace HOB.Tests.Jobs
                 using (var ann = new Player(server))
                 {
                     ann.SignInByEmail("ann@example.com");
-                    StartRandom(ann);
+                    ann.StartRandom();
                 }
                 using (var bob = new Player(server))
                 {
                     bob.SignInByEmail("bob@example.com");
-                    StartRandom(bob);
-                    PlayRound(bob, null, 4, false);
+                    bob.StartRandom();
+                    bob.PlayRound(null, 4, false);
                     using (var ann = new RemotePlayer(server))
                     {
                         ann.SignInByEmail("ann@example.com");
@@ -228,8 +207,8 @@ namespace HOB.Tests.Jobs
             using (var ann = new Player(server))
             {
                 ann.SignInByEmail("ann@example.com");
-                StartRandom(ann);
-                PlayRound(ann, kCreatorNext, 2, false);
+                ann.StartRandom();
+                ann.PlayRound(kCreatorNext, 2, false);
                 ann.Do("wait 55");
                 Assert.Contains(kScreen + "stopButton button", ann.Show());
                 ann.WaitFor(10, kReport + "answerElements1/ScorePoints text=\"+10\"");

@@ -17,23 +17,10 @@ namespace HOB.Tests.Jobs
         private const string kNext = "Game/View/ProgressScreen/Next";
         private const string kCreatorNext = "Game/View/ProgressScreenCreator/Next";
 
-        // Main menu: Random, the language (English or Norwegian toggle), Start.
-        private static void StartRandom(IPlayer player, int language = 0)
-        {
-            player.Do("click " + kMenu + "StartGameButtons/RandomGame/Button", "toggle " + kMenu + "SelectLanguagePopUp/_selectLanguageComponent/_buttons" + language + "/Toggle",
-                "click " + kMenu + "SelectLanguagePopUp/_startButton");
-            player.WaitFor(10, "Game/View/PlayerName");
-        }
-
         // Plays the round (after pressing next, when given) with a right country for its letter, then goes home.
-        private static void PlayRound(IPlayer player, string next = null, string home = "homeSmallButton")
+        private static void PlayRoundAndGoHome(IPlayer player, string next = null, string home = "homeSmallButton")
         {
-            if (next != null)
-                player.ClickWhenEnabled(next);
-            player.WaitFor(10, "GameScreenComponent/timer/_timer text=\"5");
-            var letter = Regex.Match(player.WaitFor(1, "Game/View/LetterGame/_text text=\""), "text=\"(.)\"").Groups[1].Value;
-            player.Do("type Game/View/GameScreenComponent/categories0/Input " + PlayerSteps.Words["countries"][letter][0], "click Game/View/GameScreenComponent/stopButton");
-            player.WaitFor(20, "GameReportScreenComponent/score text=\"Score: ");
+            player.PlayRound(next, 1);
             player.ClickWhenEnabled("Game/View/GameReportScreenComponent/" + home);
             player.WaitFor(10, kRow);
         }
@@ -51,8 +38,8 @@ namespace HOB.Tests.Jobs
             using (var ann = new Player(server))
             {
                 ann.SignInByEmail("ann@example.com");
-                StartRandom(ann);
-                PlayRound(ann, kCreatorNext);
+                ann.StartRandom();
+                PlayRoundAndGoHome(ann, kCreatorNext);
                 Assert.Equal(new[] { "Waiting" }, Sections(ann));
                 ann.WaitFor(1, kRow + "/_opponentName text=\"Random player\"");
                 ann.WaitFor(1, kRow + "/_opponentScore text=\"0\"");
@@ -62,7 +49,7 @@ namespace HOB.Tests.Jobs
                 using (var bob = new RemotePlayer(server))
                 {
                     bob.SignInByEmail("bob@example.com");
-                    StartRandom(bob);
+                    bob.StartRandom();
                 }
                 ann.WaitFor(5, kRow + "/_opponentName text=\"bob\"");
             }
@@ -74,7 +61,7 @@ namespace HOB.Tests.Jobs
             player.Do("click " + kRow + "/_panel");
             player.WaitFor(10, "Game/View/ProgressScreen/Progreses0/_round text=\"Round");
             if (play)
-                PlayRound(player, kNext, home);
+                PlayRoundAndGoHome(player, kNext, home);
         }
 
         [Fact]
@@ -87,8 +74,8 @@ namespace HOB.Tests.Jobs
                 {
                     annData = ann.Data;
                     ann.SignInByEmail("ann@example.com");
-                    StartRandom(ann);
-                    PlayRound(ann, kCreatorNext);
+                    ann.StartRandom();
+                    PlayRoundAndGoHome(ann, kCreatorNext);
                     Continue(ann, false);
                     ann.WaitFor(10, kNext, "button (disabled)");
                 }
@@ -96,8 +83,8 @@ namespace HOB.Tests.Jobs
                 {
                     bobData = bob.Data;
                     bob.SignInByEmail("bob@example.com");
-                    StartRandom(bob);
-                    PlayRound(bob, kNext);
+                    bob.StartRandom();
+                    PlayRoundAndGoHome(bob, kNext);
                     Continue(bob);
                 }
                 using (var ann = new Player(server, data: annData))
@@ -126,7 +113,7 @@ namespace HOB.Tests.Jobs
                 {
                     data = ann.Data;
                     ann.SignInByEmail("ann@example.com");
-                    StartRandom(ann);
+                    ann.StartRandom();
                 }
                 using (var ann = new Player(server, data: data))
                 {
@@ -152,8 +139,8 @@ namespace HOB.Tests.Jobs
                 using (var anna = new Player(server))
                 {
                     anna.SignInWithFacebook();
-                    StartRandom(anna);
-                    PlayRound(anna, kCreatorNext);
+                    anna.StartRandom();
+                    PlayRoundAndGoHome(anna, kCreatorNext);
                     anna.Do("click " + kMenu + "PlayerButtons/ProfileButton");
                     anna.WaitFor(5, "Profile/View/Name/_input");
                     anna.Do("type Profile/View/Name/_input Annie", "wait 1");
@@ -179,8 +166,8 @@ namespace HOB.Tests.Jobs
                 {
                     annData = ann.Data;
                     ann.SignInByEmail("ann@example.com");
-                    StartRandom(ann);
-                    PlayRound(ann, kCreatorNext);
+                    ann.StartRandom();
+                    PlayRoundAndGoHome(ann, kCreatorNext);
                     ann.Do("click " + kMenu + "SettingsButton");
                     ann.WaitFor(5, kSettings + "SignOutButton");
                     ann.Do("click " + kSettings + "VibrationSlider", "click " + kSettings + "SoundSlider", "click " + kSettings + "MusicSlider", "click " + kSettings + "ShowProfileNameSlider", "wait 2");
@@ -202,7 +189,7 @@ namespace HOB.Tests.Jobs
                 using (var bob = new Player(server))
                 {
                     bob.SignInByEmail("bob@example.com");
-                    StartRandom(bob);
+                    bob.StartRandom();
                     bob.WaitFor(5, "Game/View/OpponentName text=\"Opponent\"");
                 }
             }
@@ -255,7 +242,7 @@ namespace HOB.Tests.Jobs
                     ann.SignInByEmail("ann@example.com");
                     ann.Do("wait 1");
                     Assert.Empty(Sections(ann));
-                    StartRandom(ann, 1);
+                    ann.StartRandom(1);
                 }
                 using (var ann = new Player(server, data: data))
                 {

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
+using System.Text.RegularExpressions;
 using HOB.Net;
 using HOB.UI.MainMenu;
 using HOB.UI.MainMenu.States;
@@ -99,6 +100,31 @@ namespace HOB.Tests.Jobs
                 player.Until(() => UnityEngine.Object.FindObjectOfType<MainMenuSceneController>()?.StateMachine.State is MainMenuStartState, 10);
             else
                 player.Do("wait 1");
+        }
+
+        // Main menu: Random, the language (toggle 0 English, 1 Norwegian), Start; then the game screen.
+        public static void StartRandom(this IPlayer player, int language = 0)
+        {
+            player.Do("click MainMenu/View/StartGameButtons/RandomGame/Button",
+                "toggle MainMenu/View/SelectLanguagePopUp/_selectLanguageComponent/_buttons" + language + "/Toggle",
+                "click MainMenu/View/SelectLanguagePopUp/_startButton");
+            player.WaitFor(10, "Game/View/PlayerName");
+        }
+
+        // Next (when given), then the round: the first `right` answers right for its letter, the others wrong; Stop unless told not to.
+        public static string PlayRound(this IPlayer player, string next, int right, bool stop = true)
+        {
+            const string kScreen = "Game/View/GameScreenComponent/";
+            player.Do("wait 0.5");
+            if (next != null)
+                player.ClickWhenEnabled(next);
+            player.WaitEnabled(kScreen + "stopButton");
+            var letter = Regex.Match(player.WaitFor(1, "Game/View/LetterGame/_text text=\""), "text=\"(.)\"").Groups[1].Value;
+            var categories = new[] { "countries", "cities", "fruits", "animals" };
+            player.Do(Enumerable.Range(0, 4).Select(i => "type " + kScreen + "categories" + i + "/Input " + (i < right ? Words[categories[i]][letter][0] : "xyz")).ToArray());
+            if (stop)
+                player.Do("click " + kScreen + "stopButton");
+            return letter;
         }
 
         public static void SignInWithFacebook(this IPlayer player)
