@@ -104,8 +104,8 @@ namespace HobHost
             }
             else if (verb == "show")
             {
-                foreach (var root in SceneManager.GetRootObjects())
-                    Show(root, root.name, output);
+                foreach (var root in Named(SceneManager.GetRootObjects().Select(go => go.transform)))
+                    Show(root.Key.gameObject, root.Value, output);
             }
             else if (verb == "wait" && parts.Length > 1)
             {
@@ -132,22 +132,16 @@ namespace HobHost
 
         private static GameObject Find(string path)
         {
-            GameObject found = null;
-            foreach (var root in SceneManager.GetRootObjects())
-                found = found ?? Find(new[] { root.transform }, path.Split('/'), 0);
-            return found;
+            return Find(SceneManager.GetRootObjects().Select(root => root.transform), path.Split('/'), 0);
         }
 
         private static GameObject Find(IEnumerable<Transform> candidates, string[] names, int index)
         {
-            var seen = new Dictionary<string, int>();
-            foreach (var child in candidates)
+            foreach (var child in Named(candidates))
             {
-                var go = child.gameObject;
-                seen[go.name] = seen.TryGetValue(go.name, out var n) ? n + 1 : 1;
-                if (names[index] != go.name && names[index] != go.name + "#" + seen[go.name])
+                if (names[index] != child.Key.gameObject.name && names[index] != child.Value)
                     continue;
-                var found = index == names.Length - 1 ? go : Find(Children(child), names, index + 1);
+                var found = index == names.Length - 1 ? child.Key.gameObject : Find(Children(child.Key), names, index + 1);
                 if (found != null)
                     return found;
             }
@@ -158,6 +152,18 @@ namespace HobHost
         {
             for (int i = 0; i < parent.childCount; i++)
                 yield return parent.GetChild(i);
+        }
+
+        // Each object with its name in a path: NAME, or NAME#n for the n-th sibling of that name.
+        private static IEnumerable<KeyValuePair<Transform, string>> Named(IEnumerable<Transform> siblings)
+        {
+            var seen = new Dictionary<string, int>();
+            foreach (var sibling in siblings)
+            {
+                var name = sibling.gameObject.name;
+                seen[name] = seen.TryGetValue(name, out var n) ? n + 1 : 1;
+                yield return new KeyValuePair<Transform, string>(sibling, seen[name] > 1 ? name + "#" + seen[name] : name);
+            }
         }
 
         private static void Show(GameObject go, string path, List<string> output)
@@ -184,13 +190,8 @@ namespace HobHost
             if (slider != null)
                 line.Append(" slider=" + slider.value.ToString("0.##", CultureInfo.InvariantCulture) + "/" + slider.maxValue.ToString("0.##", CultureInfo.InvariantCulture));
             output.Add(line.ToString());
-            var seen = new Dictionary<string, int>();
-            foreach (var child in Children(go.transform))
-            {
-                var name = child.gameObject.name;
-                seen[name] = seen.TryGetValue(name, out var n) ? n + 1 : 1;
-                Show(child.gameObject, path + "/" + name + (seen[name] > 1 ? "#" + seen[name] : ""), output);
-            }
+            foreach (var child in Named(Children(go.transform)))
+                Show(child.Key.gameObject, path + "/" + child.Value, output);
         }
 
         public static void Main()
