@@ -195,6 +195,18 @@ namespace HOB.Tests.Jobs
             }
         }
 
+        [Fact]
+        public void LeaderboardAndAchievementButtonsShowGooglePlayBoards()
+        {
+            using (var server = HobServer.Server.Start(0))
+            using (var ann = new Player(server))
+            {
+                ann.SignInByEmail("ann@example.com");
+                Assert.Contains("ShowLeaderboardUI", PlayerSteps.Output(() => ann.Do("click " + kMenu + "PlayerButtons/LeaderBoardButton", "wait 0.5")));
+                Assert.Contains("ShowAchievementsUI", PlayerSteps.Output(() => ann.Do("click " + kMenu + "PlayerButtons/AchievementButton", "wait 0.5")));
+            }
+        }
+
         private static void OpenAccount(Player player)
         {
             player.SignInByEmail("ann@example.com");

@@ -222,6 +222,7 @@ namespace HOB.UI.MainMenu.States
 
         private void OpenLeaderboard()
         {
+            Controller.ShowLeaderboard();
         }
 
         private void ShowLeaderboard()
@@ -230,6 +231,7 @@ namespace HOB.UI.MainMenu.States
         
         private void OpenAchievement()
         {
+            Controller.ShowAchievements();
         }
 
         private void OnInitSuccessAchivements(StateCommand result)
