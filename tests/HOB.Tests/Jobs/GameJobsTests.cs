@@ -68,6 +68,19 @@ namespace HOB.Tests.Jobs
         }
 
         [Fact]
+        public void CreatorScreenHomeGoesToTheMainMenuWithTheNewChallenge()
+        {
+            using (var server = HobServer.Server.Start(0))
+            using (var ann = new Player(server))
+            {
+                ann.SignInByEmail("ann@example.com");
+                ann.StartRandom();
+                ann.ClickWhenEnabled(kView + "ProgressScreenCreator/HomeButton");
+                ann.WaitFor(10, kRow + "_opponentName text=\"" + LocalizationUtils.RandomPlayer + "\"");
+            }
+        }
+
+        [Fact]
         public void SecondPlayerIsPairedAndReplayLeadsToTheNextRound()
         {
             using (var server = HobServer.Server.Start(0))

@@ -35,6 +35,7 @@ namespace HOB.UI.Game.States.New
 
             View.ProgressScreenCreator.gameObject.SetActive(true);
             View.ProgressScreenCreator.Next.onClick.AddListener(OnNext);
+            View.ProgressScreenCreator.HomeButton.onClick.AddListener(OnHome);
         }
 
         private void OnHome()
@@ -81,6 +82,7 @@ namespace HOB.UI.Game.States.New
             View.ProgressScreen.gameObject.SetActive(false);
             // Removes the Next listener so that a repeated visit does not start two games.
             View.ProgressScreenCreator.Next.onClick.RemoveListener(OnNext);
+            View.ProgressScreenCreator.HomeButton.onClick.RemoveListener(OnHome);
         }
     }
 }
