@@ -12,10 +12,12 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using HOB.Domain;
 using HOB.UI.Components;
+using HOB.UI.Game.Components;
 using HOB.UI.Internet;
 using HOB.UI.MainMenu.Components;
 using SyroLio.UI;
@@ -31,12 +33,23 @@ namespace HobHost
     {
         private const int kFrameMilliseconds = 33;
 
-        // Scene data that the filling leaves at its defaults: the language switches' toggles (below too
-        // the friends game button's type, the text sizer on the root, the hidden connection pop-up).
+        private const int kRounds = 3;
+        private const string kChallengeRowPrefab = "MainMenu/Components/GameChallengeComponent";
+
+        // Scene data that the filling leaves at its defaults: the language switches' two toggles (below too
+        // the friends game button's type, the text sizer on the root, the objects hidden until a state
+        // shows them, three round rows numbered from 1, the top bars' buttons hidden until SetButton
+        // shows them, and the challenge row's Accept and Reject inside its your-turn block).
         private static readonly Dictionary<string, LanguageCode> kToggleLanguages = new Dictionary<string, LanguageCode>
         {
             { "_buttons0", LanguageCode.English },
             { "_buttons1", LanguageCode.Norwegian }
+        };
+
+        private static readonly string[] kHidden =
+        {
+            nameof(ConnectionErrorPopUp), "ConnectingDialog", "SearchingDialog", "MessageDialog", nameof(SelectLanguagePopUp),
+            "ProgressScreenCreator", nameof(GameScreenComponent), nameof(GameReportScreenComponent)
         };
 
         public Host()
@@ -59,13 +72,46 @@ namespace HobHost
             foreach (var toggle in root.GetComponentsInChildren<ToggleComponent>(true))
                 if (kToggleLanguages.TryGetValue(toggle.name, out var language))
                     toggle.LanguageCode = language;
+                else
+                    UnityEngine.Object.Destroy(toggle.gameObject);
+            foreach (var switches in root.GetComponentsInChildren<MonoBehaviour>(true).Where(c => c is SelectChallengeLanguageComponent || c is ChangeLanguageComponent))
+                SetField(switches, "_buttons", switches.GetComponentsInChildren<ToggleComponent>(true).Where(t => kToggleLanguages.ContainsKey(t.name)).ToArray());
             foreach (var buttons in root.GetComponentsInChildren<StartGameButtonsComponent>(true))
                 buttons.FriendsChallenge.GameType = GameType.WithFriend;
-            foreach (var popUp in root.GetComponentsInChildren<ConnectionErrorPopUp>(true))
-                popUp.gameObject.SetActive(false);
+            foreach (var hidden in root.GetComponentsInChildren<Transform>(true).Where(t => kHidden.Contains(t.name)))
+                hidden.gameObject.SetActive(false);
+            foreach (var screen in root.GetComponentsInChildren<RoundProgressScreen>(true))
+            {
+                for (int i = 0; i < screen.Progreses.Length; i++)
+                    if (i < kRounds)
+                        SetField(screen.Progreses[i], "_roundVal", i + 1);
+                    else
+                        UnityEngine.Object.Destroy(screen.Progreses[i].gameObject);
+                screen.Progreses = screen.Progreses.Take(kRounds).ToArray();
+            }
+            foreach (var bar in root.GetComponentsInChildren<TopBarComponent>(true))
+                bar.Reset(string.Empty);
+            if (name == "MainMenu")
+            {
+                var row = ((GameObject)Resources.Load(kChallengeRowPrefab)).GetComponent<GameChallengeComponent>();
+                var block = ((GameObject)GetField(row, "_yourTurnButtonsBlock")).transform;
+                ((Button)GetField(row, "_accept")).transform.SetParent(block, false);
+                ((Button)GetField(row, "_reject")).transform.SetParent(block, false);
+            }
             if (name == "Splash")
                 SceneFiller.Fill(new GameObject(nameof(InternetCheckController)).AddComponent<InternetCheckController>().gameObject);
             return root;
+        }
+
+        // A serialized field of the scene's object, as its inspector value would be.
+        private static object GetField(Component owner, string field)
+        {
+            return owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        private static void SetField(Component owner, string field, object value)
+        {
+            owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(owner, value);
         }
 
         public void Start()

@@ -59,8 +59,7 @@ namespace HOB.Tests.Jobs
                 {
                     ben.SignInWithFacebook();
                     ben.WaitFor(10, kChallenge + "/_opponentName text=\"Anna Berg\"");
-                    ben.WaitFor(1, kChallenge + "/_yourTurnButtonsBlock");
-                    ben.WaitFor(1, kChallenge + "/_reject button");
+                    ben.WaitFor(1, kChallenge + "/_yourTurnButtonsBlock/_reject button");
                 }
             }
         }
@@ -77,7 +76,7 @@ namespace HOB.Tests.Jobs
                 ChallengeFirstFriend(anna, "Ben Carter");
                 anna.WaitFor(10, "ProgressScreenCreator/Next");
                 ben.WaitFor(10, kChallenge + "/_yourTurnButtonsBlock");
-                ben.Do("click " + kChallenge + "/_reject");
+                ben.Do("click " + kChallenge + "/_yourTurnButtonsBlock/_reject");
                 anna.WaitFor(20, "GameReportScreenComponent/time text=\"You won!\"");
                 anna.Do("wait 0.5", "click Game/View/GameReportScreenComponent/homeBigButton");
                 anna.WaitFor(10, kChallenge + "/_remove");
@@ -86,7 +85,7 @@ namespace HOB.Tests.Jobs
 
                 ChallengeFirstFriend(anna, "Ben Carter");
                 ben.WaitFor(10, kChallenge + "/_yourTurnButtonsBlock");
-                ben.Do("click " + kChallenge + "/_accept");
+                ben.Do("click " + kChallenge + "/_yourTurnButtonsBlock/_accept");
                 ben.WaitFor(10, kRound);
             }
         }

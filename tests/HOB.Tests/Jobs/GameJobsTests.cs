@@ -202,8 +202,8 @@ namespace HOB.Tests.Jobs
                     using (var ann = new RemotePlayer(server))
                     {
                         ann.SignInByEmail("ann@example.com");
-                        ann.WaitFor(10, kRow + "_reject");
-                        ann.Do("click " + kRow + "_reject", "wait 1");
+                        ann.WaitFor(10, kRow + "_yourTurnButtonsBlock/_reject");
+                        ann.Do("click " + kRow + "_yourTurnButtonsBlock/_reject", "wait 1");
                     }
                     bob.WaitEnabled(kReport + "homeBigButton");
                     Assert.Equal("You won!", Text(bob, kReport + "time"));

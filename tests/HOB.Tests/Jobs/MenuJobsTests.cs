@@ -41,6 +41,7 @@ namespace HOB.Tests.Jobs
                 ann.StartRandom();
                 PlayRoundAndGoHome(ann, kCreatorNext);
                 Assert.Equal(new[] { "Waiting" }, Sections(ann));
+                Assert.DoesNotContain(ann.Show(), l => l.StartsWith(kRow + "/_yourTurnButtonsBlock"));
                 ann.WaitFor(1, kRow + "/_opponentName text=\"Random player\"");
                 ann.WaitFor(1, kRow + "/_opponentScore text=\"0\"");
                 Assert.DoesNotContain("text=\"0\"", ann.WaitFor(1, kRow + "/_playerScore text=\""));
@@ -98,6 +99,8 @@ namespace HOB.Tests.Jobs
                     bob.WaitFor(10, kRow);
                     Continue(bob, home: "homeBigButton");
                     Continue(bob, false);
+                    bob.WaitFor(1, "Game/View/ProgressScreen/Progreses2/_round text=\"Round 3\"");
+                    Assert.DoesNotContain(bob.Show(), l => l.StartsWith("Game/View/ProgressScreen/Progreses3"));
                     Assert.DoesNotContain("text=\"\"", bob.WaitFor(10, "Game/View/ProgressScreen/VictoryReasone text="));
                 }
             }
@@ -117,8 +120,8 @@ namespace HOB.Tests.Jobs
                 }
                 using (var ann = new Player(server, data: data))
                 {
-                    ann.WaitFor(10, kRow + "/_reject");
-                    ann.Do("click " + kRow + "/_reject");
+                    ann.WaitFor(10, kRow + "/_yourTurnButtonsBlock/_reject");
+                    ann.Do("click " + kRow + "/_yourTurnButtonsBlock/_reject");
                     ann.WaitFor(5, kRow + "/_remove");
                     ann.Do("click " + kRow + "/_remove", "wait 2");
                     Assert.DoesNotContain(ann.Show(), l => l.StartsWith(kRow));
@@ -150,6 +153,7 @@ namespace HOB.Tests.Jobs
                     again.SignInWithFacebook();
                     again.Do("click " + kMenu + "PlayerButtons/ProfileButton");
                     again.WaitFor(5, "Profile/View/Name/_input input=\"Annie\"");
+                    Assert.Equal(new[] { "Profile/View/TopBar/_buttonsLeft0 button" }, again.Show().Where(l => l.StartsWith("Profile/View/TopBar/_buttons")));
                     Assert.DoesNotContain("60", again.WaitFor(1, "Profile/View/FastestRightResponse text=\"FASTEST RESPONSE: "));
                     Assert.NotNull(UnityEngine.Object.FindObjectOfType<ProfileSceneView>().ProfilePhoto.Image.texture);
                 }
@@ -172,7 +176,10 @@ namespace HOB.Tests.Jobs
                     ann.WaitFor(5, kSettings + "SignOutButton");
                     ann.Do("click " + kSettings + "VibrationSlider", "click " + kSettings + "SoundSlider", "click " + kSettings + "MusicSlider", "click " + kSettings + "ShowProfileNameSlider", "wait 2");
                     ann.Do("toggle " + kSettings + "ChangeLanguage/_buttons1/Toggle", "wait 1", "click " + kSettings + "TopBar/_buttonsLeft0");
+                    ann.WaitForMainMenu();
+                    ann.Do("click " + kMenu + "StartGameButtons/RandomGame/Button");
                     ann.WaitFor(5, kMenu + "SelectLanguagePopUp/_titleText text=\"Velg  et  språk\"");
+                    Assert.Equal(2, ann.Show().Count(l => l.Contains("/_selectLanguageComponent/_buttons") && l.EndsWith("/Toggle toggle=off")));
                     var prefs = File.ReadAllText(Path.Combine(ann.Data, "playerprefs.json"));
                     Assert.Contains("\"VIBRATION\":\"False\"", prefs);
                     Assert.Contains("\"MUSIC\":\"False\"", prefs);
@@ -254,6 +261,7 @@ namespace HOB.Tests.Jobs
                     ann.SignInByEmail("ann@example.com");
                     ann.Do("wait 1");
                     Assert.Empty(Sections(ann));
+                    Assert.DoesNotContain(ann.Show(), l => l.Contains("Dialog") || l.Contains("PopUp"));
                     ann.StartRandom(1);
                 }
                 using (var ann = new Player(server, data: data))
