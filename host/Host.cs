@@ -69,49 +69,51 @@ namespace HobHost
             if (name == "MainMenu" || name == "Game")
                 root.AddComponent<ConsistantTextSize>();
             root.AddComponent(controller);
+            foreach (var switches in root.GetComponentsInChildren<MonoBehaviour>(true).Where(c => c is SelectChallengeLanguageComponent || c is ChangeLanguageComponent))
+                Keep(switches, "_buttons", kToggleLanguages.Count);
             foreach (var toggle in root.GetComponentsInChildren<ToggleComponent>(true))
                 if (kToggleLanguages.TryGetValue(toggle.name, out var language))
                     toggle.LanguageCode = language;
-                else
-                    UnityEngine.Object.Destroy(toggle.gameObject);
-            foreach (var switches in root.GetComponentsInChildren<MonoBehaviour>(true).Where(c => c is SelectChallengeLanguageComponent || c is ChangeLanguageComponent))
-                SetField(switches, "_buttons", switches.GetComponentsInChildren<ToggleComponent>(true).Where(t => kToggleLanguages.ContainsKey(t.name)).ToArray());
             foreach (var buttons in root.GetComponentsInChildren<StartGameButtonsComponent>(true))
                 buttons.FriendsChallenge.GameType = GameType.WithFriend;
             foreach (var hidden in root.GetComponentsInChildren<Transform>(true).Where(t => kHidden.Contains(t.name)))
                 hidden.gameObject.SetActive(false);
             foreach (var screen in root.GetComponentsInChildren<RoundProgressScreen>(true))
             {
-                for (int i = 0; i < screen.Progreses.Length; i++)
-                    if (i < kRounds)
-                        SetField(screen.Progreses[i], "_roundVal", i + 1);
-                    else
-                        UnityEngine.Object.Destroy(screen.Progreses[i].gameObject);
-                screen.Progreses = screen.Progreses.Take(kRounds).ToArray();
+                var rows = (RoundProgressBar[])Keep(screen, nameof(RoundProgressScreen.Progreses), kRounds);
+                for (int i = 0; i < rows.Length; i++)
+                    Field(rows[i], "_roundVal").SetValue(rows[i], i + 1);
             }
             foreach (var bar in root.GetComponentsInChildren<TopBarComponent>(true))
                 bar.Reset(string.Empty);
             if (name == "MainMenu")
             {
                 var row = ((GameObject)Resources.Load(kChallengeRowPrefab)).GetComponent<GameChallengeComponent>();
-                var block = ((GameObject)GetField(row, "_yourTurnButtonsBlock")).transform;
-                ((Button)GetField(row, "_accept")).transform.SetParent(block, false);
-                ((Button)GetField(row, "_reject")).transform.SetParent(block, false);
+                var block = ((GameObject)Field(row, "_yourTurnButtonsBlock").GetValue(row)).transform;
+                ((Button)Field(row, "_accept").GetValue(row)).transform.SetParent(block, false);
+                ((Button)Field(row, "_reject").GetValue(row)).transform.SetParent(block, false);
             }
             if (name == "Splash")
                 SceneFiller.Fill(new GameObject(nameof(InternetCheckController)).AddComponent<InternetCheckController>().gameObject);
             return root;
         }
 
-        // A serialized field of the scene's object, as its inspector value would be.
-        private static object GetField(Component owner, string field)
+        // A serialized field of the scene's object, as the inspector sets it.
+        private static FieldInfo Field(Component owner, string field)
         {
-            return owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(owner);
+            return owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
         }
 
-        private static void SetField(Component owner, string field, object value)
+        // Keeps the first count elements of a serialized array field; the others' objects are destroyed.
+        private static Array Keep(Component owner, string field, int count)
         {
-            owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(owner, value);
+            var all = (Array)Field(owner, field).GetValue(owner);
+            var kept = Array.CreateInstance(all.GetType().GetElementType(), count);
+            Array.Copy(all, kept, count);
+            for (int i = count; i < all.Length; i++)
+                UnityEngine.Object.Destroy(((Component)all.GetValue(i)).gameObject);
+            Field(owner, field).SetValue(owner, kept);
+            return kept;
         }
 
         public void Start()
