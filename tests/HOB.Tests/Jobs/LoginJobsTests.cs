@@ -29,9 +29,19 @@ namespace HOB.Tests.Jobs
         public void SplashShowsLoginForANewPlayer()
         {
             using (var server = HobServer.Server.Start(0))
-            using (var player = new Player(server))
             {
-                player.WaitFor(6, "Login/View/LoginButtonsComponent/emailButton", "button");
+                using (var player = new Player(server))
+                {
+                    player.WaitFor(6, "Login/View/LoginButtonsComponent/emailButton", "button");
+                }
+                // A saved model that cannot be read is no saved player.
+                var data = Player.NewDataFolder();
+                Directory.CreateDirectory(data);
+                File.WriteAllText(Path.Combine(data, "model.json"), "{ not json");
+                using (var player = new Player(server, data))
+                {
+                    player.WaitFor(6, "Login/View/LoginButtonsComponent/emailButton", "button");
+                }
             }
         }
 
@@ -104,6 +114,25 @@ namespace HOB.Tests.Jobs
                 Assert.Equal("Ben Carter", model.Person.Name);
                 Assert.StartsWith("file://", model.Person.PictureUrl);
                 Assert.Equal("100002", model.PersonProfile.Id);
+            }
+        }
+
+        [Fact]
+        public void FacebookSignInRefusedByALostServerLetsThePlayerTryAgain()
+        {
+            const string kBack = "click Login/View/TopBar/_buttonsLeft0";
+            var server = HobServer.Server.Start(0);
+            using (var player = new Player(server))
+            {
+                // The e-mail check connects; back on the first screen, the server goes away.
+                EnterEmail(player, "max@example.com");
+                player.WaitFor(10, "RepeatPassword/_title");
+                player.Do(kBack, kBack);
+                server.Dispose();
+                player.WaitFor(5, PlayerSteps.kFacebookButton, "button");
+                player.Do("click " + PlayerSteps.kFacebookButton);
+                player.WaitFor(5, PlayerSteps.kFacebookButton, "disabled");
+                player.WaitEnabled(PlayerSteps.kFacebookButton);
             }
         }
 

@@ -47,14 +47,24 @@ namespace HOB.Configs
                 yield return linkstream;
 
                 // An empty file also counts as a failure. In that case error is null, so onError
-                // receives null.
+                // receives null. So does a file that cannot be parsed, with the parser's message.
                 if (linkstream.error != null || linkstream.bytes.Length == 0)
                 {
                     onError.SafeInvoke(linkstream.error);
                 }
                 else
                 {
-                    onLoad(Load(type, pathToFile, new MemoryStream(linkstream.bytes)));
+                    TConfig config;
+                    try
+                    {
+                        config = Load(type, pathToFile, new MemoryStream(linkstream.bytes));
+                    }
+                    catch (Exception exception)
+                    {
+                        onError.SafeInvoke(exception.Message);
+                        yield break;
+                    }
+                    onLoad(config);
                 }
             }
         }

@@ -89,7 +89,8 @@ namespace HOB.UI.Splash
 		private void OnErrorLoad(string obj)
         {
             UnityEngine.Debug.Log(obj);
-            LoadScene<SplashSceneController>();
+            // An unreadable file gives no saved player, so the start goes on as for a new one.
+            TryingToConnect();
         }
 
         private void OnLoad(AppModel model)

@@ -48,7 +48,7 @@ namespace HOB.UI.Login.States
                 if (MonoSingleton<HobApp>.Instance.Peer.PeerState !=
                     ExitGames.Client.Photon.PeerStateValue.Connected)
                 {
-                    MonoSingleton<HobApp>.Instance.Connect().AddResponder(new Responder<StateCommand>(OnConnect));
+                    MonoSingleton<HobApp>.Instance.Connect().AddResponder(new Responder<StateCommand>(OnConnect, obj => OnCheckEmailError(null)));
                 }
                 else
                 {

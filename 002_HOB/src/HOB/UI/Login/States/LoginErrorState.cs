@@ -6,9 +6,12 @@ namespace HOB.UI.Login.States
 {
     public class LoginErrorState : LoginState
     {
+        private string _email;
+
         protected override void OnStart(object[] args)
         {
             base.OnStart(args);
+            _email = (string)args[0];
 
             Model.EmailLoginState = EmailLoginState.PasswordError;
             Model.SetChanged();
@@ -18,7 +21,7 @@ namespace HOB.UI.Login.States
 
         private void OnErrorBlockOkeyClick()
         {
-            Controller.StateMachine.ApplyState<LoginEnterPassword>();
+            Controller.StateMachine.ApplyState<LoginEnterPassword>(_email);
         }
 
         protected override void OnReleaseResources()

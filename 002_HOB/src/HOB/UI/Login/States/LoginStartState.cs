@@ -69,6 +69,12 @@ namespace HOB.UI.Login.States
             SwitchOn();
         }
 
+        protected override void OnLoginError(StateCommand command)
+        {
+            base.OnLoginError(command);
+            OnFault(command);
+        }
+
         protected override void OnReleaseResources()
         {
             base.OnReleaseResources();
