@@ -64,8 +64,11 @@ namespace PokerKO.Net.RemotePushNotifications.Commands
         protected override void OnStart(object[] args)
         {
             base.OnStart(args);
+#if UNITY_ANDROID
             MonoCommand.Execute<RegisterForPushNotificationsAndroidCommand>();
-
+#endif
+            // Answers at once: the token saves the whole model when it comes, so the splash must
+            // have loaded the saved player by then.
             FinishCommand(true);
         }
 
