@@ -3,9 +3,9 @@
  * long-press events. Enter, exit, up and down are forwarded to the Button first, so its visual
  * states keep working, and then raised here only when the Button is interactable. Pointer-down
  * records the press time and event data, and Update fires LongPress once the hold reaches the
- * threshold. A fired long press suppresses the following click. Clicks are also reported to
- * UIManager.FireButtonClicked. PointerEvent holds two listener chains, each seeded with a no-op so
- * they are never null.
+ * threshold. A fired long press suppresses the following click. The Button's onClick is also
+ * reported to UIManager.FireButtonClicked, once a click and not after a long press. PointerEvent
+ * holds two listener chains, each seeded with a no-op so they are never null.
  */
 using System;
 using UnityEngine;
@@ -24,6 +24,10 @@ namespace SyroLio.UI
     public sealed class ExtendedButton : MonoBehaviour,
     IEventSystemHandler,
     IPointerClickHandler,
+    IPointerDownHandler,
+    IPointerUpHandler,
+    IPointerEnterHandler,
+    IPointerExitHandler,
     ISubmitHandler
     {
         /// <summary>
@@ -111,7 +115,8 @@ namespace SyroLio.UI
             }
         }
         /// <summary>
-        /// Every onClick of the wrapped Button is reported to UIManager.
+        /// Every onClick of the wrapped Button is reported to UIManager, but for the click that
+        /// ends a long press.
         /// </summary>
         private void Awake()
         {            
@@ -126,7 +131,8 @@ namespace SyroLio.UI
         }
         private void OnBtnClick()
         {
-            UIManager.FireButtonClicked(this);
+            if (!_longPressTriggered)
+                UIManager.FireButtonClicked(this);
         }
         public Text Label
         {
@@ -184,9 +190,6 @@ namespace SyroLio.UI
     
             PointerClick.Invoke(eventData);
             PointerClick.Invoke();
-
-            // Reported after both listener chains have run.
-            UIManager.FireButtonClicked(this);
         }
         public void OnPointerExit(PointerEventData eventData)
         {

@@ -57,10 +57,11 @@ namespace SyroLio.UI
                 }
                 else
                 {
-                    // The disable path runs only in play mode inside the editor.
-                    if (Application.isEditor && Application.isPlaying)
+                    // The disable path runs only in play mode, for a component marked
+                    // [ActivationWithModel].
+                    if (Application.isPlaying)
                     {
-                        if (null != GetComponent(typeof(ActivationWithModelAttribute)))
+                        if (GetType().IsDefined(typeof(ActivationWithModelAttribute), true))
                             enabled = false;
                     }
                 }

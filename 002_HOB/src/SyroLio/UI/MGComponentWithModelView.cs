@@ -31,12 +31,12 @@ namespace SyroLio.UI
         /// <param name="model">Model.</param>
         protected override void OnApplyModel(T model)
         {
-            // Stores the new model first, so Model below already returns the value passed in.
-            base.OnApplyModel(model);
+            // Unsubscribes from the previous model before the new one is stored.
             if (Model != null)
             {
                 Model.RemoveObserver(ObserverView);
             }
+            base.OnApplyModel(model);
             // A null model leaves ObserverView subscribed to nothing.
             if (model == null)
             {

@@ -39,7 +39,7 @@ namespace SyroLio.UI
             if (null != obj)
                 obj.name = type.Name;
 
-            return obj.GetComponent(type);
+            return null != obj ? obj.GetComponent(type) : null;
         }
         /// <summary>
         /// Instantiates the view by enum key

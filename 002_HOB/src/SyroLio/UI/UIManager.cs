@@ -38,10 +38,10 @@ namespace SyroLio.UI
         private readonly List<UIPopUpController> _popUps;
         private static UIManager _instance;
         /// <summary>
-        /// The constructor assigns this, so it stays null until Instance is first read. Creating
-        /// the instance also overwrites any handler assigned before that.
+        /// The instance, created when the class is first used, so it is set before any blocker
+        /// call; an app may then put its own handler here.
         /// </summary>
-        public static BlockerHandler BlockerHandler;
+        public static BlockerHandler BlockerHandler = Instance;
         /// <summary>
         /// These backing delegates are null when nothing has subscribed, so every raise checks for
         /// null first.
