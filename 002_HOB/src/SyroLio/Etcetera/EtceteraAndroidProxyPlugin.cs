@@ -87,7 +87,7 @@ namespace SyroLio.Etcetera {
         }
 
         public override bool isSMSComposerAvailable() {
-            return (bool)Call("isSMSComposerAvailable");
+            return Call("isSMSComposerAvailable") as bool? ?? false;
         }
         #endregion
     }

@@ -72,7 +72,8 @@ namespace SyroLio.Etcetera {
 
             var types = new List<Type>();
             foreach (var arg in args) {
-                types.Add(arg.GetType());
+                // A null argument stands for a string, the only kind of reference the proxies pass.
+                types.Add(arg != null ? arg.GetType() : typeof(string));
             }
 
             var m_types = types.ToArray();

@@ -78,7 +78,7 @@ namespace SyroLio.Etcetera {
         }
 
         public override bool isSMSComposerAvailable() {
-            return (bool)Call("isSMSAvailable");
+            return Call("isSMSAvailable") as bool? ?? false;
         }
         #endregion
     }

@@ -3,8 +3,8 @@ using System;
 namespace SyroLio.Extentions {
     public static class TimeSpanExtensions {
         public static string ToTimeString(this TimeSpan timeSpan) {
-            if (timeSpan.Hours > 0) {
-                return String.Format("{0}:{1}:{2}", FormatTimeInt(timeSpan.Hours), FormatTimeInt(timeSpan.Minutes), FormatTimeInt(timeSpan.Seconds));
+            if (timeSpan.TotalHours >= 1) {
+                return String.Format("{0}:{1}:{2}", FormatTimeInt((int)timeSpan.TotalHours), FormatTimeInt(timeSpan.Minutes), FormatTimeInt(timeSpan.Seconds));
             }
             return String.Format("{0}:{1}", FormatTimeInt(timeSpan.Minutes), FormatTimeInt(timeSpan.Seconds));
         }

@@ -2,6 +2,7 @@
  * Vector helpers for dropping or adding the z component, exact xy comparison, projection, a
  * full-circle direction angle and parsing vectors from text.
  */
+using System.Globalization;
 using UnityEngine;
 
 namespace SyroLio.Utils
@@ -73,8 +74,8 @@ namespace SyroLio.Utils
 			if (sstrVector.Length < 2)
 				return Vector2.zero;
 			
-			return new Vector2(float.Parse(sstrVector[0]),
-			                   float.Parse(sstrVector[1]));
+			return new Vector2(float.Parse(sstrVector[0], CultureInfo.InvariantCulture),
+			                   float.Parse(sstrVector[1], CultureInfo.InvariantCulture));
 		}
 		
 		public static Vector3 ParseVector3(string strVector)
@@ -86,9 +87,9 @@ namespace SyroLio.Utils
 			if (sstrVector.Length < 3)
 				return Vector3.zero;
 			
-			return new Vector3(float.Parse(sstrVector[0]),
-			                   float.Parse(sstrVector[1]),
-			                   float.Parse(sstrVector[2]));
+			return new Vector3(float.Parse(sstrVector[0], CultureInfo.InvariantCulture),
+			                   float.Parse(sstrVector[1], CultureInfo.InvariantCulture),
+			                   float.Parse(sstrVector[2], CultureInfo.InvariantCulture));
 		}
 		
 		private static string PrepareStringForVector(string strVector)

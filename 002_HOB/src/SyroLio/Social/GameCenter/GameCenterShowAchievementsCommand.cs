@@ -15,6 +15,7 @@ namespace SyroLio.Social.GameCenter
 		private void OnGameCenterAuthenticateResult(StateCommand command)
 		{
 			UnityEngine.Social.ShowAchievementsUI();
+			FinishCommand(true);
 		}
 
 		private void OnGameCenterAuthenticateFault(StateCommand command)

@@ -14,6 +14,7 @@ namespace SyroLio.Social.GameCenter
 		private void OnGameCenterAuthenticateResult(StateCommand command)
 		{
 			UnityEngine.Social.ShowLeaderboardUI();
+			FinishCommand(true);
 		}
 
 		private void OnGameCenterAuthenticateFault(StateCommand command)

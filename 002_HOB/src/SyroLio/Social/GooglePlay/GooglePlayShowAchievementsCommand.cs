@@ -14,6 +14,7 @@ namespace SyroLio.Social.GooglePlay
 		private void OnAuthenticateResult(StateCommand command)
 		{
 			PlayGamesPlatform.Instance.ShowAchievementsUI();
+			FinishCommand(true);
 		}
 
 		private void OnAuthenticateFault(StateCommand command)

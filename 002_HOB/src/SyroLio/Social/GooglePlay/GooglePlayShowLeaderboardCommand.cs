@@ -28,6 +28,7 @@ namespace SyroLio.Social.GooglePlay
 			{
 				PlayGamesPlatform.Instance.ShowLeaderboardUI();
 			}
+			FinishCommand(true);
 		}
 
 		private void OnAuthenticateFault(StateCommand command)

@@ -1,6 +1,6 @@
 /*
- * Sends a Graph API DELETE for the object whose ID string is the first argument, passing no result
- * callback.
+ * Sends a Graph API DELETE for the object whose ID string is the first argument, and finishes with
+ * success when the answer has no error and was not cancelled.
  */
 using Facebook.Unity;
 using SyroLio.Core;
@@ -17,7 +17,7 @@ namespace SyroLio.Net.Facebook.Commands
 
 			var id = args[0] as string;
 
-			FB.API(id, HttpMethod.DELETE);
+			FB.API(id, HttpMethod.DELETE, result => FinishCommand(string.IsNullOrEmpty(result.Error) && !result.Cancelled));
 		}
 	}
 }

@@ -80,7 +80,12 @@ namespace SyroLio.Net.Facebook.Commands
 						// Only the missing kinds are requested, publish before read; the flags
 						// keep the finishing logic independent of the order in which the callbacks
 						// arrive.
-						if (!FacebookController.HasPermissions(_commandParams.PublishPermissions.ToArray()))
+						// A kind already held counts as reported, so a single issued login finishes
+						// the command on its own.
+						_publishPermissionsLoginFinished = FacebookController.HasPermissions(_commandParams.PublishPermissions.ToArray());
+						_readPermissionsLoginFinished = FacebookController.HasPermissions(_commandParams.ReadPermissions.ToArray());
+
+						if (!_publishPermissionsLoginFinished)
 						{
 							FB.LogInWithPublishPermissions(_commandParams.PublishPermissions,
 							                               (ILoginResult i) => 
@@ -89,7 +94,7 @@ namespace SyroLio.Net.Facebook.Commands
 							});
 						}
 
-						if (!FacebookController.HasPermissions(_commandParams.ReadPermissions.ToArray()))
+						if (!_readPermissionsLoginFinished)
 						{
 							FB.LogInWithReadPermissions(_commandParams.ReadPermissions, 
 							                            (ILoginResult i) => 
@@ -106,8 +111,8 @@ namespace SyroLio.Net.Facebook.Commands
 		private void OnFBDoublePermissionsLoggedIn(ILoginResult result, bool isReadPermissions)
 		{
 			// If every permission is held after either callback, the command finishes with success
-			// at once. When only one of the two logins was issued, its partner flag is never set,
-			// so this check is the only way that path finishes.
+			// at once. When only one of the two logins was issued, its partner flag was set before
+			// it, so a failed single login finishes false below.
 			if (FacebookController.HasPermissions(_commandParams.Permissions))
 			{
 				CommandResult = result.AccessToken.UserId;
