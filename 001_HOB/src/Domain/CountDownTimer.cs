@@ -5,7 +5,7 @@ namespace HOB.Domain
 {
     public class CountDownTimer
     {
-        public bool IsFinished => DateTime.UtcNow.Ticks >= _endTime;
+        public bool IsFinished => GetTimeLeft() == 0;
 
         private long _endTime;
         private long _stopTime;

@@ -82,6 +82,10 @@ namespace HOB.Domain
             FastestRightResponse = other.FastestRightResponse;
             AllRightResponseTime = other.AllRightResponseTime;
             AllRightResponseCount = other.AllRightResponseCount;
+            HightScore = other.HightScore;
+            HighestUnbeatenRunCount = other.HighestUnbeatenRunCount;
+            CurrentUnbeatenRunCount = other.CurrentUnbeatenRunCount;
+            Opponents = new List<string>(other.Opponents);
         }
 
         public void CalculateUnbeatenRun(bool isWin)

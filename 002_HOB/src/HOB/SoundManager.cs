@@ -318,7 +318,7 @@ namespace HOB
         public void StopIpodMusic()
         {
             _isIpodMusicPlaying = false;
-            if (!_musicAudioSource.isPlaying)
+            if (!_musicAudioSource.isPlaying && IsBackgroundMusicEnabled)
                 _musicAudioSource.Play();
         }
     }

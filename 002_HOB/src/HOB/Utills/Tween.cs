@@ -49,6 +49,7 @@ namespace HOB.Utills
             Debug.Log("scale");
             var scaleBack = transform.localScale;
 			var scaleTo = to;
+			var duration = smoothTime;
 
 		    while (true)
 		    {
@@ -87,6 +88,8 @@ namespace HOB.Utills
                         // Loop: the target flips on each arrival, and the callback runs only when
                         // the new target's x is positive.
                         to = to == scaleBack ? scaleTo : scaleBack;
+                        // Each swing eases over the full smoothing time again.
+                        smoothTime = duration;
                         if (to.x > 0)
                         {
                             callback.SafeInvoke();
@@ -94,7 +97,7 @@ namespace HOB.Utills
                     }
                 }
 		        // smoothTime shrinks by each frame's time, so the easing gets quicker the longer
-		        // the animation runs.
+		        // a swing runs.
 		        smoothTime -= Time.deltaTime;
                 yield return new WaitForEndOfFrame();
             }

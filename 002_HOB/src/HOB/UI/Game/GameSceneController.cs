@@ -74,7 +74,7 @@ namespace HOB.UI.Game
             this.View.Model = this.Model;
 
             var opponentName = this.Model.Opponent == null ? Utills.LocalizationUtils.RandomPlayer : this.Model.Opponent.IsShowName ? this.Model.Opponent.Name : Language.Get("Opponent");
-            var opponentPath = this.Model.Opponent == null ? AppModel.CurrentModelInstance.Person.Name : this.Model.Opponent.IsShowImage ? this.Model.Opponent.PictureUrl : string.Empty;
+            var opponentPath = this.Model.Opponent == null ? string.Empty : this.Model.Opponent.IsShowImage ? this.Model.Opponent.PictureUrl : string.Empty;
 
             View.SetupPlayers(AppModel.CurrentModelInstance.Person.PictureUrl, opponentPath, AppModel.CurrentModelInstance.Person.Name, opponentName);
             View.consistantTextSize.m_TextList.Clear();

@@ -72,7 +72,7 @@ namespace HOB.UI.FriendsList.States
             View.BackButton.onClick.RemoveListener(Back);
             View.SettingsButton.onClick.RemoveListener(Settings);
             View.RequestFriends.onClick.RemoveListener(OnRequest);
-            
+            View.SearchField.onValueChanged.RemoveListener(Search);
         }
 
 

@@ -28,7 +28,7 @@ namespace HOB.UI.MainMenu.Commands
 
             int hoursLeft = (int) (_startTime/60/60);
             int minutesLeft = (int) (_startTime/60);
-            _secondToMinute = (float) _startTime - minutesLeft*60;
+            _secondToMinute = 60 - ((float) _startTime - minutesLeft*60);
 
             if (hoursLeft/HoursWaiting >= 1)
             {

@@ -37,7 +37,7 @@ namespace HOB.UI.MainMenu.Components
             _norwFlag.color = Language.CurrentLanguage() == LanguageCode.Norwegian ? Color.white : _disabledColor;
 
             float angleZ = Language.CurrentLanguage() == LanguageCode.Norwegian ? 0 : 180;
-            _arrow.localEulerAngles = new Vector3(_arrow.localScale.x, angleZ, _arrow.localScale.z);
+            _arrow.localEulerAngles = new Vector3(_arrow.localEulerAngles.x, angleZ, _arrow.localEulerAngles.z);
         }
 
         void OnChangeLanguage(LanguageCode language)

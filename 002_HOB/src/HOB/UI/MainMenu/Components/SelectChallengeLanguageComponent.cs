@@ -48,7 +48,7 @@ namespace HOB.UI.MainMenu.Components
                 _norwFlagFrame.gameObject.SetActive(AppModel.CurrentModelInstance.Gamelanguage == LanguageCode.Norwegian);
             }
             float endAngle = (AppModel.CurrentModelInstance.Gamelanguage != LanguageCode.Norwegian) ? 180 : 0;
-            _arrow.localEulerAngles = new Vector3(_arrow.localScale.x, endAngle, _arrow.localScale.z);
+            _arrow.localEulerAngles = new Vector3(_arrow.localEulerAngles.x, endAngle, _arrow.localEulerAngles.z);
         }
 
         void OnChangeLanguage(LanguageCode language)

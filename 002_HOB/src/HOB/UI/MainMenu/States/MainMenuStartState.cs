@@ -247,6 +247,7 @@ namespace HOB.UI.MainMenu.States
             View.PlayerButtons.AchievementButton.onClick.RemoveListener(OpenAchievement);
             View.StartGameButtons.OnButtonPlayPressed -= CreateGame;
             View.SelectLanguagePopUp.OnStartChallenge -= OnCreateChallengeMessage;
+            View.SettingsButton.onClick.RemoveListener(OnSettings);
             
             for (int i = 0; i < View.GameChallengeComponentsPool.Count; i++)
             {

@@ -79,7 +79,7 @@ namespace HOB.UI.Game.States.New
         {
             base.OnReleaseResources();
 
-            View.ProgressScreen.gameObject.SetActive(false);
+            View.ProgressScreenCreator.gameObject.SetActive(false);
             // Removes the Next listener so that a repeated visit does not start two games.
             View.ProgressScreenCreator.Next.onClick.RemoveListener(OnNext);
             View.ProgressScreenCreator.HomeButton.onClick.RemoveListener(OnHome);
