@@ -1,7 +1,7 @@
 using SyroLio.Core;
 using SyroLio.Utils;
 using System.Collections.Generic;
-using LinqTools;
+using System.Linq;
 using UnityEngine;
 
 namespace SyroLio.Extentions {

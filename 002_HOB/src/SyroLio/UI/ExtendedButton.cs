@@ -11,7 +11,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using LinqTools;
+using System.Linq;
 using SyroLio.UI;
 
 namespace SyroLio.UI

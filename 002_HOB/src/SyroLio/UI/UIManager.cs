@@ -12,7 +12,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
-using LinqTools;
+using System.Linq;
 using SyroLio.Core;
 using SyroLio.Etcetera;
 using SyroLio.UI.Commands;

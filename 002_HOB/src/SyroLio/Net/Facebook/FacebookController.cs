@@ -1,6 +1,6 @@
 using System;
 using Facebook.Unity;
-using LinqTools;
+using System.Linq;
 using SyroLio.Core;
 using SyroLio.Net.Facebook.Commands;
 using SyroLio.Net.Facebook.Domain;

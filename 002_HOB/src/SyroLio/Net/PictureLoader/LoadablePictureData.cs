@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using LinqTools;
+using System.Linq;
 
 namespace SyroLio.Net.PictureLoader
 {

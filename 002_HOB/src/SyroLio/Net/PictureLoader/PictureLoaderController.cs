@@ -5,7 +5,7 @@ using System.IO;
 using System.Net;
 using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
-using LinqTools;
+using System.Linq;
 using UnityEngine;
 using SyroLio.Core;
 

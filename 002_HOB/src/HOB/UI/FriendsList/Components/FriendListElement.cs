@@ -3,7 +3,7 @@ namespace HOB.UI.FriendsList.Components
     using System;
     using System.IO;
     using Domain;
-    using LinqTools;
+    using System.Linq;
     using SyroLio.Core;
     using SyroLio.Net.PictureLoader;
     using SyroLio.UI;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using LinqTools;
+using System.Linq;
 
 namespace SyroLio.Net.Facebook.Commands
 {
