@@ -75,10 +75,10 @@ namespace HOB.UI.Game
         public void SetupPlayers(string playerURL, string opponentURL, string playerName, string opponentName)
         {
             var playerPath = playerURL ?? string.Empty;
-            PlayerAvatar.LoadPicture(playerPath, 80);
+            PlayerAvatar.LoadPicture(playerPath, AvatarInfo.PictureSize);
 
             var opponentPath = opponentURL ?? string.Empty;
-            OpponentAvatar.LoadPicture(opponentPath, 80);
+            OpponentAvatar.LoadPicture(opponentPath, AvatarInfo.PictureSize);
 
             PlayerName.text = playerName;
             OpponentName.text = opponentName;

@@ -29,7 +29,7 @@ namespace HOB.UI.Profile
 
             if (model.PictureUrl != null)
             {
-                ProfilePhoto.LoadPicture(model.PictureUrl, 80);
+                ProfilePhoto.LoadPicture(model.PictureUrl, AvatarInfo.PictureSize);
             }
 
             GamesPlayed.text = LocalizationUtils.GamesPlayed + profile.GamesPlayed;

@@ -27,11 +27,11 @@ namespace HOB.UI.FriendsList.Commands
 
             if (_friendsType == FriendsType.InGame)
             {
-                FacebookController.Instance.LoadAppFriends(new LoadFriendsCommandParams(80, AppConfig.FacebookConfig.kMaxLoadedFriends)).AddResponder(new Responder<FacebookLoadAppFriendsCommand>(OnFriendsLoad, OnFaultFriendsLoad));
+                FacebookController.Instance.LoadAppFriends(new LoadFriendsCommandParams(AvatarInfo.PictureSize, AppConfig.FacebookConfig.kMaxLoadedFriends)).AddResponder(new Responder<FacebookLoadAppFriendsCommand>(OnFriendsLoad, OnFaultFriendsLoad));
             }
             else
             {
-                FacebookController.Instance.LoadNonAppFriends(new LoadFriendsCommandParams(80, AppConfig.FacebookConfig.kMaxLoadedFriends)).AddResponder(new Responder<FacebookLoadNonAppFriendsCommand>(OnNonFriendsLoad, OnFaultFriendsLoad));
+                FacebookController.Instance.LoadNonAppFriends(new LoadFriendsCommandParams(AvatarInfo.PictureSize, AppConfig.FacebookConfig.kMaxLoadedFriends)).AddResponder(new Responder<FacebookLoadNonAppFriendsCommand>(OnNonFriendsLoad, OnFaultFriendsLoad));
             }
         }
 

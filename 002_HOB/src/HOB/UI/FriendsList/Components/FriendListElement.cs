@@ -49,7 +49,7 @@ namespace HOB.UI.FriendsList.Components
                 }
                 else
                 {
-                    _profileImage.LoadPicture(model.Avatar.PictureUrl, 80);
+                    _profileImage.LoadPicture(model.Avatar.PictureUrl, AvatarInfo.PictureSize);
                 }
 
                 _name.text = model.UserName;

@@ -24,7 +24,7 @@ namespace HOB.UI.Settings.Components
             }
             if (AppModel.CurrentModelInstance.IsFacebookUser)
             {
-                _profileImage.LoadPicture(x.PictureUrl, 80);
+                _profileImage.LoadPicture(x.PictureUrl, Domain.AvatarInfo.PictureSize);
             }
         }
     }
