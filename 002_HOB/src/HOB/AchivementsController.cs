@@ -110,9 +110,9 @@ namespace HOB
         /// threshold against the profile or the passed values. Example: with GamesPlayed at 12,
         /// NiceStart, Novice and Apprentice open, but Knighted (20) does not.
         /// </summary>
-        public static bool IsAchievementOpen(EAchievementType logo, bool allAnswerCorrect, float time)
+        public static bool IsAchievementOpen(EAchievementType achievementType, bool allAnswerCorrect, float time)
         {
-            if (FindByAchievementType(logo).Completed)
+            if (FindByAchievementType(achievementType).Completed)
             {
                 return true;
             }
@@ -121,7 +121,7 @@ namespace HOB
             // Reaches the profile through the AppController singleton, so that controller must
             // exist.
             var profile = AppModel.CurrentModelInstance.PersonProfile;
-            switch (logo)
+            switch (achievementType)
             {
                 case EAchievementType.NiceStart:
                     open = profile.GamesPlayed >= 1;

@@ -23,12 +23,12 @@ namespace SyroLio.Net.PictureLoader
 		public LoadablePictureData LoadablePictureData;
 		public bool IsLoaded;
 		
-		public RemoteLoadablePictureData(BackgroundWorker loader, LoadablePictureData loadablePictureData, DateTime creationTime)
+		public RemoteLoadablePictureData(BackgroundWorker loader, LoadablePictureData loadablePictureData, DateTime expirationTime)
 		{
 			Loader = loader;
 			LoadablePictureData = loadablePictureData;
 			IsLoaded = false;
-			ExpirationTime= creationTime;
+			ExpirationTime= expirationTime;
 		}
 	}
 	

@@ -14,16 +14,16 @@ namespace SyroLio.Social.GameCenter
 			_progress = (float) args[1];
 
 			var command = MonoCommand.Execute<GameCenterAuthenticateCommand>();
-			command.AsyncToken.AddResponder(new Responder<StateCommand>(OnGooglePlayAuthenticateResult,
-			                                                            OnGooglePlayAuthenticateFault));
+			command.AsyncToken.AddResponder(new Responder<StateCommand>(OnGameCenterAuthenticateResult,
+			                                                            OnGameCenterAuthenticateFault));
 		}
 
-		private void OnGooglePlayAuthenticateResult(StateCommand command)
+		private void OnGameCenterAuthenticateResult(StateCommand command)
 		{
 			UnityEngine.Social.ReportProgress(_achievementId, _progress, OnAchievementUpdated);
 		}
 
-		private void OnGooglePlayAuthenticateFault(StateCommand command)
+		private void OnGameCenterAuthenticateFault(StateCommand command)
 		{
 			FinishCommand(false);
 		}

@@ -141,15 +141,15 @@ namespace HOB.UI.MainMenu.Components
                     _opponentAvatar.LoadPicture(model.Opponent.PictureUrl, 100);
                 }
 
-                string ui = Model.Opponent.IsShowName ? Model.Opponent.Name : Language.Get("Opponent");
+                string opponentName = Model.Opponent.IsShowName ? Model.Opponent.Name : Language.Get("Opponent");
                 string showName;
-                if (ui.Length > 9)
+                if (opponentName.Length > 9)
                 {
-                    showName = ui.Substring(0, 9) + "...";
+                    showName = opponentName.Substring(0, 9) + "...";
                 }
                 else
                 {
-                    showName = ui;
+                    showName = opponentName;
                 }
 
                 _opponentName.text = showName;

@@ -17,14 +17,14 @@ namespace HOB.UI.Settings.Components
 
         public void SetUp()
         {
-            var x = AppModel.CurrentModelInstance.Person;
+            var person = AppModel.CurrentModelInstance.Person;
             for (int i = 0; i < _nickName.Length; i++)
             {
-                _nickName[i].text = x.Name;
+                _nickName[i].text = person.Name;
             }
             if (AppModel.CurrentModelInstance.IsFacebookUser)
             {
-                _profileImage.LoadPicture(x.PictureUrl, Domain.AvatarInfo.PictureSize);
+                _profileImage.LoadPicture(person.PictureUrl, Domain.AvatarInfo.PictureSize);
             }
         }
     }

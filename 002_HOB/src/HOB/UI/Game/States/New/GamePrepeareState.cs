@@ -95,7 +95,7 @@ namespace HOB.UI.Game.States.New
         }
 
         /// <summary>
-        /// A FaultMessage with NoMatch logs the player out and goes to the splash scene, and any
+        /// A FaultMessage with InvalidRoom logs the player out and goes to the splash scene, and any
         /// other fault code goes to the main menu. If the response is not a fault message, the
         /// casts throw and the catch stores this challenge as LastErrorChallenge and shows the
         /// connection error popup.

@@ -88,7 +88,7 @@ namespace HOB.UI.Game.States.New
                 if (showReason)
                 {
                     // A winning local player gets green text, a losing one red, and a draw yellow.
-                    // A reason other than Win or Draw shows the "left" texts instead of won or
+                    // A reason other than MuchScore or Draw shows the "left" texts instead of won or
                     // lost.
                     if (reason != VictoryReason.Draw)
                     {
