@@ -228,7 +228,7 @@ public class Test : MonoBehaviour
         finally
         {
             if (file != null)
-                ((IDisposable)file).Dispose();
+                file.Dispose();
         }
     }
 

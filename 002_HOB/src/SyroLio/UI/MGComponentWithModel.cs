@@ -45,7 +45,7 @@ namespace SyroLio.UI
                 if(Model != null)
                 {
                     T observableObject = Model;
-                    observableObject.RemoveObserver(this as IObserver);
+                    observableObject.RemoveObserver(this);
                 }
                 bool hasModel = value != null;
 
@@ -74,7 +74,7 @@ namespace SyroLio.UI
                 {
                     // Subscribing and then calling OnObjectChanged right away makes the view show
                     // the model's current state without waiting for a change.
-                    value.AddObserver(this as IObserver);
+                    value.AddObserver(this);
                     (this as IObserver).OnObjectChanged(value);
                 }
                 else

@@ -347,7 +347,7 @@ namespace SyroLio.UI
             {
                 // FindObjectOfType finds an active instance of T, and that one is closed before
                 // the new one is created.
-                var existedPopUp = GameObject.FindObjectOfType<T>() as UIPopUpController;
+                UIPopUpController existedPopUp = GameObject.FindObjectOfType<T>();
                 if (existedPopUp != null) 
                 {
                     ClosePopUp (existedPopUp);

@@ -19,7 +19,7 @@ namespace HOB.UI.Components
         {
             foreach (Text textElement in m_TextList.Keys)
             {
-                textElement.resizeTextMaxSize = (int)1000;
+                textElement.resizeTextMaxSize = 1000;
             }
             StartCoroutine(WaitFrame());
         }

@@ -76,7 +76,7 @@ namespace Sources.HOB.UI.Login.Commands
         private void OnLoadUser(FacebookLoadUserCommand command)
         {
             AppModel.CurrentModelInstance.Person.Name = command.CommandResult.UserName;
-            ((global::HOB.Domain.DomainObject) AppModel.CurrentModelInstance.Person).Id = command.CommandResult.FacebookID;
+            AppModel.CurrentModelInstance.Person.Id = command.CommandResult.FacebookID;
             AppModel.CurrentModelInstance.Person.PictureUrl = command.CommandResult.FacebookPictureUrl;
             AppModel.CurrentModelInstance.IsFacebookUser = true;
             AppModel.CurrentModelInstance.Person.Password = "a";
@@ -96,7 +96,7 @@ namespace Sources.HOB.UI.Login.Commands
             if (result)
             {
                 AppModel.CurrentModelInstance.Person.Name = Social.localUser.userName;
-                ((global::HOB.Domain.DomainObject) AppModel.CurrentModelInstance.Person).Id = Social.localUser.id;
+                AppModel.CurrentModelInstance.Person.Id = Social.localUser.id;
                 AppModel.CurrentModelInstance.Person.PictureUrl = string.Empty;
                 AppModel.CurrentModelInstance.IsFacebookUser = false;
             }
