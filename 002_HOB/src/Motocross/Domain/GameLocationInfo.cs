@@ -25,10 +25,7 @@ namespace Motocross.Domain
 
         public LevelInfo GetLevel(int index)
         {
-            LevelInfo levelInfo = null;
-            StorageType storageType = StorageType.Documents;
-            levelInfo = new LevelInfo();
-            return levelInfo;
+            return new LevelInfo();
         }
     }
 }

@@ -76,11 +76,9 @@ namespace SyroLio.Etcetera {
                 types.Add(arg != null ? arg.GetType() : typeof(string));
             }
 
-            var m_types = types.ToArray();
-
             object result = null;
             try {
-                result = _plugin.GetMethod(methodName, m_types).Invoke(_plugin, args);
+                result = _plugin.GetMethod(methodName, types.ToArray()).Invoke(_plugin, args);
             } catch (Exception ex) {
                 MonoLog.LogException(Core.MonoLogChannel.PluginsException, ex, "Can`t invoke {0}", methodName);
             }

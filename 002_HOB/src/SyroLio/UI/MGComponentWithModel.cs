@@ -44,8 +44,7 @@ namespace SyroLio.UI
                 // notifying this component.
                 if(Model != null)
                 {
-                    T observableObject = Model;
-                    observableObject.RemoveObserver(this);
+                    Model.RemoveObserver(this);
                 }
                 bool hasModel = value != null;
 

@@ -80,8 +80,7 @@ namespace SyroLio.UI
                 MonoLog.LogWarning(MonoLogChannel.Core, "Not found prefab by path " + path);
                 return null;
             }
-            GameObject go = (GameObject)GameObject.Instantiate(res);
-            return go;
+            return (GameObject)GameObject.Instantiate(res);
         }
 
         /// <summary>

@@ -238,9 +238,7 @@ namespace SyroLio.UI
             MonoLog.Log(MonoLogChannel.Scene, "Load scene " + nameAttribute.Name);
             // The attribute chooses between additive and single loading.
             var mode = nameAttribute.IsAdditive ? LoadSceneMode.Additive : LoadSceneMode.Single;
-            var asyncoperation = SceneManager.LoadSceneAsync(nameAttribute.Name, mode);
-
-            return asyncoperation;
+            return SceneManager.LoadSceneAsync(nameAttribute.Name, mode);
         }
 
         /// <summary>
@@ -257,9 +255,7 @@ namespace SyroLio.UI
                 throw new Exception(string.Format("Scene name for type {0} not defined. Use UISceneNameAttribute", _currentSceneType));
             MonoLog.Log(MonoLogChannel.Scene, "Load scene " + nameAttribute.Name);
 
-            var asyncoperation = SceneManager.LoadSceneAsync(nameAttribute.Name, LoadSceneMode.Additive);
-
-            return asyncoperation;
+            return SceneManager.LoadSceneAsync(nameAttribute.Name, LoadSceneMode.Additive);
         }
 
         public static void LoadImmediately (Type type, object[] args)

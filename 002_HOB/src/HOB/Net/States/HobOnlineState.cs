@@ -16,8 +16,6 @@ namespace HOB.Net.States
 			base.OnStart(args);
 
 			App.EventReceived += OnEventReceived;
-
-			var person = new Person();
 		}
 
 		private void OnEventReceived(EventData data)

@@ -21,13 +21,12 @@ namespace SyroLio.Net.PictureLoader
 		/// </summary>
 		public LoadablePictureData(string pictureUrl, RemotePictureComponent remotePictureComponent, int height, int width)
 		{
-			var fileName = Enumerable.Aggregate(Path.GetInvalidFileNameChars(), pictureUrl,
+			FileName = Enumerable.Aggregate(Path.GetInvalidFileNameChars(), pictureUrl,
 				delegate (string current, char c)
 				{
 					return current.Replace(c.ToString(), string.Empty);
 				});
 
-			FileName = fileName;
 			PictureURL = pictureUrl;
 			RemotePictureComponent = remotePictureComponent;
 			Height = height;

@@ -218,8 +218,7 @@ namespace SyroLio.Net.PictureLoader
 				Textures[loadablePictureData.FileName] = texture;
 			
 			texture.LoadImage(data);
-			var encodeToJPG = texture.EncodeToJPG();
-			if (encodeToJPG.Length != 678)
+			if (texture.EncodeToJPG().Length != 678)
 				loadablePictureData.RemotePictureComponent.Image.texture = texture;
 			
 			_textureCount++;

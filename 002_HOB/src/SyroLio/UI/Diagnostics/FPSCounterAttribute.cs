@@ -28,8 +28,7 @@ namespace SyroLio.UI.Diagnostics
 
         public override string ToString ()
         {
-            string result = string.Format ("FPS:{0}", lastFPS*Time.timeScale);
-            return result;
+            return string.Format ("FPS:{0}", lastFPS*Time.timeScale);
         }
 
         public override void OnUpdate ()

@@ -25,8 +25,7 @@ namespace SyroLio.UI.Diagnostics
         {
             // GetTotalMemory(true) waits for a collection first. Integer division truncates, so
             // 5,767,168 bytes becomes 5632 KB and then 5.
-            string result = string.Format ("{0}", GC.GetTotalMemory (true)/1024/1024);
-            return result;
+            return string.Format ("{0}", GC.GetTotalMemory (true)/1024/1024);
         }
     }
 }

@@ -45,7 +45,6 @@ namespace HOB.UI.Game.States
 
         private void OnLocalPlayerTurnFinished(StateCommand command)
         {
-            GameTurnCommand turnCommand = (GameTurnCommand)command;
         }
 
         private void OnSuccess(StateCommand obj)

@@ -29,7 +29,6 @@ namespace HOB.UI.MainMenu.Components
         {
             base.OnStart();
 
-            var text = GetComponent<TextMeshProUGUI>();
             LanguageCode language = Language.CurrentLanguage();
             if (language.Equals(LanguageCode.English))
             {

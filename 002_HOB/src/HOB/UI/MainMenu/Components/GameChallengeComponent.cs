@@ -220,9 +220,8 @@ namespace HOB.UI.MainMenu.Components
 
         private string Turn(int turn)
         {
-            int t = turn;
             string word = string.Empty;
-            for (int i = 0; i < t; i++)
+            for (int i = 0; i < turn; i++)
             {
                 word += "1";
             }

@@ -44,21 +44,19 @@ namespace HOB.UI.Game.States.New
             // is current, and row 2 gets -1 and is closed.
             for (int i = 0; i < View.ProgressScreen.Progreses.Length; i++)
             {
-                // Copies the loop counter so each row uses a fixed index.
-                var index = i;
                 var progressInfo = new PlayerProgressInfo
                 {
-                    PlayerScore = index >= player.Scores.Count ? -1 : player.Scores[index]
+                    PlayerScore = i >= player.Scores.Count ? -1 : player.Scores[i]
                 };
                 if (opponent != null)
                 {
-                    progressInfo.OpponentScore = index >= opponent.Scores.Count ? -1 : opponent.Scores[index];
+                    progressInfo.OpponentScore = i >= opponent.Scores.Count ? -1 : opponent.Scores[i];
                 }
                 // The three flags split rows into rounds played, the round in progress and rounds
                 // not yet reached, all relative to the player's turn count.
-                progressInfo.isClosed = player.Turn < index;
-                progressInfo.isCurrentRound = player.Turn == index;
-                progressInfo.isFinished = index < player.Turn;
+                progressInfo.isClosed = player.Turn < i;
+                progressInfo.isCurrentRound = player.Turn == i;
+                progressInfo.isFinished = i < player.Turn;
                 View.ProgressScreen.Progreses[i].Model = progressInfo;
             }
             
